@@ -1,0 +1,30 @@
+using System.Windows;
+using System.Windows.Controls;
+using EvbevioFunctionDiagramControl.Utility;
+using DriverInstallationWizard.Device;
+
+namespace DriverInstallationWizard.Pages.SpeedMode
+{
+    /// <summary>
+    /// Interaction logic for SpeedModeWizardPage.xaml
+    /// </summary>
+    public partial class SpeedModeWizardPage : Page
+    {
+        public SpeedModeWizardPage()
+        {
+            InitializeComponent();
+            this.Loaded += OnLoad;
+        }
+        /// <summary>
+        /// Built on Loaded because the BasePage ancestor is only reachable once the page is in the
+        /// visual tree; with none, null is passed on.
+        /// </summary>
+        private void OnLoad(object sender, RoutedEventArgs e)
+        {
+            var ucContainer = Helper.FindVisualParent<BasePage>(this);
+            var torqueBiasViewModel = new ViewModel.SpeedMode.SpeedModeWizardViewModel(ucContainer);
+            this.DataContext = torqueBiasViewModel;
+        }
+       
+    }
+}

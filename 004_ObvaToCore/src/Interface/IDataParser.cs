@@ -1,0 +1,7 @@
+namespace ObvaTo.Core.Interface
+{
+    internal interface IDataParser
+    {
+        object ParseResponseString(string responseString);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ObvaTo.Core.Interface
+{
+    internal interface ITask
+    {
+        object Execute(object parameter);
+    }
+}

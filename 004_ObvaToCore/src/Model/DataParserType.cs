@@ -1,0 +1,7 @@
+namespace ObvaTo.Core.Model
+{
+    internal enum DataParserType
+    {
+         DataParserTypeLogin = 0,
+    }
+}

@@ -1,0 +1,4 @@
+namespace ObvaTo.Core.Model
+{
+    public delegate void OnInteractiveTipBtnClick();
+}

@@ -1,0 +1,7 @@
+namespace ObvaTo.Core.Model
+{
+    internal enum TaskType
+    {
+        TaskTypeLogin = 0,
+    }
+}

@@ -1,0 +1,14 @@
+using GarreRia.Core.Communication.Data;
+using GarreRia.Core.Interface;
+using GarreRia.Core.Utility;
+
+namespace GarreRia.Core.Communication.DataParser
+{
+    class PersonStateDataParser : IDataParser
+    {
+        public object ParseResponseString(string responseString)
+        {
+            return Helper.DeserializeJsonString<PersonStateResponseInfo>(responseString);
+        }
+    }
+}

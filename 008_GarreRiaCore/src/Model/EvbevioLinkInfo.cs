@@ -1,0 +1,7 @@
+namespace GarreRia.Core.Model
+{
+    internal class EvbevioLinkInfo
+    {
+        public string DestAddress { get; set; }
+    }
+}
