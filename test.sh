@@ -8,10 +8,11 @@ runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2
 export MONO_IOMAP=all
 mono "$runner" tests/bin/Release/net48/Tests.dll -noshadow -nologo | tee /tmp/xunit-out.$$
 rc=$?
-line=$(grep -E '^=== TEST EXECUTION SUMMARY ===' -A 50 /tmp/xunit-out.$$ | grep -E 'Total: ' | tail -1)
-total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$line"); failed=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$line")
+line=$(grep -A 50 '=== TEST EXECUTION SUMMARY ===' /tmp/xunit-out.$$ | grep -E 'Total: ' | tail -1)
 rm -f /tmp/xunit-out.$$
-passed=$(( ${total:-0} - ${failed:-0} )); failed=${failed:-0}
+num() { sed -nE "s/.*$1: ([0-9]+).*/\1/p" <<<"$line"; }
+total=$(num Total); failed=$(( $(num Failed) + $(num Errors) )); skipped=$(num Skipped)
+passed=$(( ${total:-0} - failed - ${skipped:-0} ))
 [ -z "$line" ] && failed=1
 echo "$passed passed, $failed failed"
 [ "$rc" -eq 0 ] && [ "$failed" -eq 0 ]
