@@ -1886,7 +1886,8 @@ namespace HexFilePersister
         /// <summary>
         /// Writes a length prefix (1 byte for ByteType, 2 otherwise), then the GBK bytes. Null or
         /// empty writes only a zero prefix. The prefix counts bytes, not characters: "AB" becomes
-        /// 02 00 41 42, and two Chinese characters give a prefix of 4. With ByteType, a count over
+        /// 04 00 00 41 00 42 (one-byte characters are widened to 00 xx), and two Chinese
+        /// characters give a prefix of 4. With ByteType, a count over
         /// 255 is cut to its low byte while every byte is still written.
         /// </summary>
         private void SerializeGbkString(BinaryWriter writer, string gbkString, ValueType1 valueType, ref int offset)
