@@ -139,8 +139,8 @@ namespace IxvoDor
                    LeafParameterItemViewModel leaf = fe.DataContext as LeafParameterItemViewModel;
                    if (leaf != null)
                    {
-                       leaf.OnSelectedItemChanged();
                        _viewModel.UpdateActiveItemViewModel(leaf);
+                       leaf.OnSelectedItemChanged();
                    }
                }
            }
@@ -193,8 +193,8 @@ namespace IxvoDor
             LeafParameterItemViewModel leaf = e.NewValue as LeafParameterItemViewModel;
             if (leaf != null)
             {
-                leaf.OnSelectedItemChanged();
                 _viewModel.UpdateActiveItemViewModel(leaf);
+                leaf.OnSelectedItemChanged();
             }
         }
 

@@ -39,12 +39,14 @@ namespace BrisaTix.ViewModel
         {
             _controlItemViewModelA1.UpdateViewModel(channelInfo);
             _controlItemViewModelA2.UpdateViewModel(channelInfo);
+            OnPropertyChanged("EnabledButton");
         }
 
         public void Release()
         {
             _controlItemViewModelA1.Release();
             _controlItemViewModelA2.Release();
+            OnPropertyChanged("EnabledButton");
         }
 
 

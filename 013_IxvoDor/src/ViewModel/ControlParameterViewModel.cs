@@ -350,7 +350,7 @@ namespace IxvoDor.ViewModel
                 else
                 {
                     channelName = strings[1] + ":" + channelName;
-                    LeafParameterItemViewModel leafItemViewModel = new LeafParameterItemViewModel(_interop, groupItemViewModel, channelName, 
+                    LeafParameterItemViewModel leafItemViewModel = new LeafParameterItemViewModel(_interop, subGroupItemViewModel, channelName, 
                                                                                                   channelIndex, false);
                     subGroupItemViewModel.Collection.Add(leafItemViewModel);
                 }
@@ -874,7 +874,7 @@ namespace IxvoDor.ViewModel
 
 
         /// <summary>
-        /// Within every checked second-level group, a leaf is checked exactly when its
+        /// Within every checked persistence group, a leaf is checked exactly when its
         /// PersistenceIndex is in the list.
         /// </summary>
         public void UpdatePersistenceGroup(ArrayList selctedPersistenceChannel)
@@ -889,7 +889,7 @@ namespace IxvoDor.ViewModel
                         if ((subModel is GroupParameterItemViewModel))
                         {
                             GroupParameterItemViewModel subGroupItemViewModel = (subModel as GroupParameterItemViewModel);
-                            if (subGroupItemViewModel.State)
+                            if (subGroupItemViewModel.State && subGroupItemViewModel.IsPersistenceChannelGroup)
                             {
                                 foreach (ParameterItemViewModel item in subGroupItemViewModel.Collection)
                                 {
