@@ -5,7 +5,6 @@ using System.Threading;
 using System.Windows.Controls;
 using GarreRia.Core.Communication;
 using GarreRia.Core.Communication.Data;
-using GarreRia.Core.Model.Data;
 using GarreRia.Core.Communication.DataParser;
 using GarreRia.Core.Interface;
 using GarreRia.Core.Model;
@@ -133,6 +132,14 @@ namespace GarreRia.Core.ViewModel
                 // the same flag.
                 OnPropertyChanged(PropertyName.BNotInRoom);
             }
+        }
+
+        /// <summary>
+        /// 获取是否不在房间内
+        /// </summary>
+        public bool BNotInRoom
+        {
+            get { return !_bInRoom; }
         }
 
         /// <summary>
@@ -1158,9 +1165,9 @@ namespace GarreRia.Core.ViewModel
                 var responseMsg = (DebugRoomNotificationInfo)dataParser.ParseResponseString(jsonMsg);
                 if (responseMsg != null)
                 {
+                    UpdateStateList(responseMsg);
                     // Another member's leave_room notification makes this client leave too,
-                    // through a normal leave with a response callback. Other topics are ignored
-                    // here.
+                    // through a normal leave with a response callback.
                     if (responseMsg.Content.Topic.ToLower() == "leave_room")
                     {
                         LeaveRoom();

@@ -8,7 +8,7 @@ namespace GarreRia.Core.Communication.Data
     /// </summary>
     [DataContract]
     [Serializable]
-    internal class KickOurselfDataInfo : CommonResponseInfo
+    internal class KickOurselfDataInfo : WSBasicInfo
     {
         /// <summary>
         /// 数据项。
