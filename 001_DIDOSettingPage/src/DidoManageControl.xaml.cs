@@ -56,7 +56,7 @@ namespace DIDOSettingPage
             {
                 IsHaveAIAO = true;
             }
-            UserControl content = null;
+            System.Windows.Controls.UserControl content = null;
             if (ProductLineID == 13)
             {
                 if (ProductModuleID == 263)
@@ -86,6 +86,11 @@ namespace DIDOSettingPage
                     IsHaveVDIDO = false;
                     content = new DIDOMonitorFor520NView();
                 }
+            }
+            // Any other drive gets the general monitor, which also shows the AI/AO values.
+            if (content == null)
+            {
+                content = new DIDOMonitorView();
             }
             this.ContentControl.Content = new Frame() { Content = content };
         }

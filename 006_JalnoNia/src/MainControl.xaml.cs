@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using DriverInstallationWizard;
-using EvbevioFunctionDiagramControl.Utility;
-using EvbevioFunctionDiagramControl.View;
+using InoFunctionDiagramControl.Utility;
+using InoFunctionDiagramControl.View;
 using JalnoNia.ViewModel;
 using System.Threading;
 

@@ -1,5 +1,5 @@
-using EvbevioFunctionDiagramControl.Interface;
-using EvbevioFunctionDiagramControl.View;
+using InoFunctionDiagramControl.Interface;
+using InoFunctionDiagramControl.View;
 using System.Collections.Generic;
 using System.ComponentModel;
 

@@ -1,6 +1,4 @@
 using InoFunctionDiagramControl.Interface;
-using InoFunctionDiagramControl.Model;
-using InoFunctionDiagramControl.PlatformMessage;
 using InoFunctionDiagramControl.Utility;
 using System.ComponentModel;
 using System.Linq;

@@ -1,8 +1,8 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using EvbevioFunctionDiagramControl.Utility;
-using EvbevioFunctionDiagramControl.View;
+using InoFunctionDiagramControl.Utility;
+using InoFunctionDiagramControl.View;
 namespace DIDOSettingPage.UserControl
 {
     /// <summary>

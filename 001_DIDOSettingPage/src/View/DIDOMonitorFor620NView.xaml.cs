@@ -12,7 +12,6 @@ namespace DIDOSettingPage.View
     using System.Windows.Forms; 
     using InoFunctionDiagramControl.View;
 using InoFunctionDiagramControl.Interface;
-    using InoFunctionDiagramControl.ViewModel;
     public partial class DIDOMonitorFor620NView : UserControlDisposeBase, INotifyPropertyChanged
     {
         /// <summary>

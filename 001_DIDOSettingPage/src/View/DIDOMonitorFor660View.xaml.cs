@@ -1,5 +1,4 @@
 using DIDOSettingPage.UserControl;
-using InoFunctionDiagramControl.Define;
 using InoFunctionDiagramControl.Interface;
 using InoFunctionDiagramControl.View;
 using System;
@@ -9,7 +8,6 @@ using System.Windows.Threading;
 using System.ComponentModel;
 using InoFunctionDiagramControl.Utility;
 using DIDOSettingPage.Define;
-using InoFunctionDiagramControl.Define.Const;
 
 
 namespace DIDOSettingPage.View

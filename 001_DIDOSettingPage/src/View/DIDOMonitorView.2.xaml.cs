@@ -77,8 +77,8 @@ namespace DIDOSettingPage.View
             Start();
         }
         /// <summary>
-        /// Keys are the decimal text of each int address (0xB03 becomes "2819"), while
-        /// VariableAddress members give their member name. UnBindVar must remove exactly the same
+        /// Keys are the decimal text of each int address (0xB03 becomes "2819"), the
+        /// VariableAddress constants included. UnBindVar must remove exactly the same
         /// keys that are added here.
         /// </summary>
         private void BindVar()

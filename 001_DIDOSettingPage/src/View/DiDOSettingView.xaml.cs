@@ -1,8 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using DIDOSettingPage.UserControl;
-using EvbevioFunctionDiagramControl.Utility;
-using EvbevioFunctionDiagramControl.View;
+using InoFunctionDiagramControl.Utility;
+using InoFunctionDiagramControl.View;
 
 namespace DIDOSettingPage.View
 {
@@ -22,8 +22,8 @@ namespace DIDOSettingPage.View
 
         void DidoManageControl_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            // The panel is chosen once and reused on later Loaded events, but each load wraps it
-            // in a new Frame.
+            // The panel is chosen and put in its Frame once; later Loaded events (the tab shown
+            // again) keep both, since a panel can sit in one Frame only.
             PageView pageview = Helper.FindVisualParent<PageView>(this);
             if (pageview != null)
             {
@@ -51,9 +51,8 @@ namespace DIDOSettingPage.View
                     }
 
                     _settingVeiw?.InitUI(pageview);
+                    ContentControl.Content = new Frame() { Content = _settingVeiw };
                 }
-
-                ContentControl.Content = new Frame() { Content = _settingVeiw };
             }
         }
 

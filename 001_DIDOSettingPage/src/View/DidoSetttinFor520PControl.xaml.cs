@@ -1,5 +1,4 @@
 using InoFunctionDiagramControl.Interface;
-using InoFunctionDiagramControl.Struct;
 using InoFunctionDiagramControl.View;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -40,7 +39,7 @@ namespace DIDOSettingPage.View
                 controlDI1.Init("DI1 9",770,771, pageView);
                 controlDI2.Init("DI2 10", 772, 773, pageView);
                 controlDI3.Init("DI3 34", 774, 775, pageView);
-                controlDI4.Init("DI4 78", 776, 777, pageView);
+                controlDI4.Init("DI4 8", 776, 777, pageView);
                 controlDI5.Init("DI5 33", 778, 779, pageView);
                 controlDI6.Init("DI6 32", 780, 781, pageView);
                 controlDI8.Init("DI8 30", 784, 785, pageView);

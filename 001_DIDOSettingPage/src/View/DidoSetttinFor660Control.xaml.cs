@@ -1,7 +1,7 @@
 using DIDOSettingPage.Define;
 using DIDOSettingPage.UserControl;
-using EvbevioFunctionDiagramControl.Interface;
-using EvbevioFunctionDiagramControl.View;
+using InoFunctionDiagramControl.Interface;
+using InoFunctionDiagramControl.View;
 using System.Collections.Generic;
 using System.Windows;
 

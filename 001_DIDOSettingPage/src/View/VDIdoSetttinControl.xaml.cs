@@ -3,9 +3,9 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using DIDOSettingPage.UserControl;
-using EvbevioFunctionDiagramControl.Interface;
-using EvbevioFunctionDiagramControl.Utility;
-using EvbevioFunctionDiagramControl.View;
+using InoFunctionDiagramControl.Interface;
+using InoFunctionDiagramControl.Utility;
+using InoFunctionDiagramControl.View;
 using System.Collections;
 
 namespace DIDOSettingPage.View

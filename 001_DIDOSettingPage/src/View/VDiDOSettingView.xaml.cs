@@ -2,8 +2,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using InoFunctionDiagramControl.Model;
-using InoFunctionDiagramControl.PlatformMessage;
 using InoFunctionDiagramControl.Interface;
 using InoFunctionDiagramControl.View;
 

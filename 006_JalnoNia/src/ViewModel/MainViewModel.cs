@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Threading;
 using DriverInstallationWizard;
-using EvbevioFunctionDiagramControl.Interface;
-using EvbevioFunctionDiagramControl.View;
+using InoFunctionDiagramControl.Interface;
+using InoFunctionDiagramControl.View;
 using JalnoNia.Interop;
 namespace JalnoNia.ViewModel
 {

@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace DIDOSettingPage.View.Windows
 {
-    public partial class AOOffsetSettingWindow
+    public partial class AOOffsetSettingWindow : Window, INotifyPropertyChanged
     {
         private int _offset;
         public AOOffsetSettingWindow(int iOffset)
