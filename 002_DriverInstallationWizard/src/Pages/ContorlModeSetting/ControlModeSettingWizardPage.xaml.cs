@@ -2,10 +2,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using DriverInstallationWizard.Properties;
-using DriverInstallationWizard.Resource;
 using DriverInstallationWizard.ViewModel.ContorlModeSetting;
 using InoFunctionDiagramControl.Utility;
-using InoFunctionDiagramControl.View.Action.ConnectionAction;
 
 namespace DriverInstallationWizard.Pages.ContorlModeSetting
 {

@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using DriverInstallationWizard.Communication;
 using DriverInstallationWizard.Define;
-using DriverInstallationWizard.Resource;
 using Button = System.Windows.Controls.Button;
 using MessageBox = System.Windows.MessageBox;
 using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;

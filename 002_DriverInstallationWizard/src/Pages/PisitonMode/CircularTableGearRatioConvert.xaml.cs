@@ -1,8 +1,8 @@
 using System.Windows.Controls;
 using DriverInstallationWizard.ViewModel.PositonMode;
-using EvbevioFunctionDiagramControl.Interface;
+using InoFunctionDiagramControl.Interface;
 using System.Windows;
-using EvbevioFunctionDiagramControl.Utility;
+using InoFunctionDiagramControl.Utility;
 
 namespace DriverInstallationWizard.Pages.PisitonMode
 {

@@ -1,9 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using DriverInstallationWizard.ViewModel.PositonMode;
-using EvbevioFunctionDiagramControl;
-using EvbevioFunctionDiagramControl.Utility;
-using DriverInstallationWizard.Device;
+using InoFunctionDiagramControl;
+using InoFunctionDiagramControl.Utility;
 
 namespace DriverInstallationWizard.Pages.PisitonMode
 {

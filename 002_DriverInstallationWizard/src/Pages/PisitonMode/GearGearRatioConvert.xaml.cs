@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using DriverInstallationWizard.ViewModel.PositonMode;
-using EvbevioFunctionDiagramControl.Utility;
+using InoFunctionDiagramControl.Utility;
 
 namespace DriverInstallationWizard.Pages.PisitonMode
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvbevioFunctionDiagramControl.Utility;
-using DriverInstallationWizard.Device;
+using InoFunctionDiagramControl.Utility;
 
 namespace DriverInstallationWizard.Pages.SpeedMode
 {

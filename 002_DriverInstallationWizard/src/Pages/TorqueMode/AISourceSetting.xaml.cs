@@ -1,7 +1,6 @@
 using System.Windows.Controls;
-using EvbevioFunctionDiagramControl.Utility;
+using InoFunctionDiagramControl.Utility;
 using System.Windows;
-using DriverInstallationWizard.Device;
 
 namespace DriverInstallationWizard.Pages.TorqueMode
 {

@@ -12,7 +12,6 @@ using DriverInstallationWizard.UserControls;
 using DriverInstallationWizard.Define;
 using DriverInstallationWizard.Command;
 using DriverInstallationWizard.Converter;
-using DriverInstallationWizard.Helper;
 
 namespace DriverInstallationWizard.ViewModel.DigtalSetting
 {

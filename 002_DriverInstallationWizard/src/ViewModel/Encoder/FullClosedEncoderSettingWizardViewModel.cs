@@ -189,8 +189,8 @@ namespace DriverInstallationWizard.ViewModel.Encoder
             // This is where you can define the order of the pages in the Wizard.
             List<ViewModelWizardBase> list = new List<ViewModelWizardBase>();
          // Both pages are built here, so their constructors run before the first page is shown.
-         var pulseCountVM= new ClosedLoopPulseCountViewModel(this._basePage);
-            var RotationVM = new RotationDirectionSettingViewModel(this._basePage);
+         var pulseCountVM= new EncoderIdentify.ExternalEncoderPulseCountViewModel(this._basePage);
+            var RotationVM = new EncoderIdentify.ExternalEncoderUsingModeViewModel(this._basePage);
            list.Add(pulseCountVM);
           list.Add(RotationVM);
             _pages = new ReadOnlyCollection<ViewModelWizardBase>(list);

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using DriverInstallationWizard.Pages;
-using EvbevioFunctionDiagramControl.Interface;
+using InoFunctionDiagramControl.Interface;
 using DriverInstallationWizard.Converter;
 using Math = System.Math;
 using MessageBox = System.Windows.Forms.MessageBox;

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using DriverInstallationWizard.Command;
 using DriverInstallationWizard.Pages;
-using EvbevioFunctionDiagramControl.Interface;
+using InoFunctionDiagramControl.Interface;
 using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace DriverInstallationWizard.ViewModel.PositonMode

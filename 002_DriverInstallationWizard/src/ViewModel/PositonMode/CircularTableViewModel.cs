@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
-using DriverInstallationWizard.Resource;
 using InoFunctionDiagramControl.Interface;
 
 namespace DriverInstallationWizard.ViewModel.PositonMode

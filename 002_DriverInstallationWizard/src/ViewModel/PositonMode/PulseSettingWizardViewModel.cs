@@ -7,8 +7,8 @@ using System.Windows.Input;
 using DriverInstallationWizard.Command;
 using DriverInstallationWizard.Pages.EncoderIdentify;
 using DriverInstallationWizard.Pages;
-using EvbevioFunctionDiagramControl;
-using EvbevioFunctionDiagramControl.Interface;
+using InoFunctionDiagramControl;
+using InoFunctionDiagramControl.Interface;
 namespace DriverInstallationWizard.ViewModel.PositonMode
 {
     /// <summary>

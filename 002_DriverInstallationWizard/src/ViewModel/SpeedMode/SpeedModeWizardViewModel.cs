@@ -6,6 +6,7 @@ using System.Windows.Input;
 using DriverInstallationWizard.Command;
 using DriverInstallationWizard.Define;
 using DriverInstallationWizard.Pages;
+using DriverInstallationWizard.ViewModel.TorqueMode;
 using InoFunctionDiagramControl.Interface;
 
 

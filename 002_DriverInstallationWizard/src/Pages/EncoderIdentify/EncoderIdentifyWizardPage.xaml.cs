@@ -1,0 +1,34 @@
+using System.Windows;
+using System.Windows.Controls;
+using DriverInstallationWizard.ViewModel.EncoderIdentify;
+using InoFunctionDiagramControl.Utility;
+
+namespace DriverInstallationWizard.Pages.EncoderIdentify
+{
+    /// <summary>
+    /// Interaction logic for EncoderIdentifyWizardPage.xaml
+    /// </summary>
+    public partial class EncoderIdentifyWizardPage : Page
+    {
+        /// <summary>
+        /// Ctor.
+        /// </summary>
+        public EncoderIdentifyWizardPage()
+        {
+            InitializeComponent();
+
+            this.Loaded += new RoutedEventHandler(OnLoad);
+        }
+
+        /// <summary>
+        /// The view model is built on Loaded because the BasePage ancestor is only reachable once
+        /// the page is in the visual tree. Each Loaded starts the wizard afresh.
+        /// </summary>
+        private void OnLoad(object sender, RoutedEventArgs e)
+        {
+            BasePage basePage = Helper.FindVisualParent<BasePage>(this);
+
+            this.DataContext = new EncoderIdentifyWizardViewModel(basePage);
+        }
+    }
+}
