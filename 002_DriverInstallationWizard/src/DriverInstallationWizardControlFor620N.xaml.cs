@@ -74,6 +74,16 @@ namespace DriverInstallationWizard
             // add a second set.
             SaveParamPageItem.Add(tempParamList);
 
+            // The motor encoder tab builds its wizard when it shows: the external encoder pages
+            // follow any position feedback (3840) other than the motor's own encoder (0).
+            foreach (var stepVar in arrVar)
+            {
+                if (stepVar.Addr == 3840)
+                {
+                    MotorEncodeSettinItem.IsUseFullClosedLoop = stepVar.CurentVal != 0;
+                }
+            }
+
             // Saves before moving to the next step's tab.
             MainTabcontrol.SelectedItem = this.MotorEncodeSetting;
         }
@@ -136,8 +146,8 @@ namespace DriverInstallationWizard
 
 
         /// <summary>
-        /// One save entry per variable. Name holds the category, not the variable's name. An empty
-        /// list yields no entries, so the category ends up empty.
+        /// One save entry per variable. Name holds the category and FunDesc the variable's name. An
+        /// empty list yields no entries, so the category ends up empty.
         /// </summary>
         public Collection<CFunParam> ToSaveParamLst(string strCategory, Collection<VariableInfo_Iner> arrVar)
         {
@@ -148,7 +158,7 @@ namespace DriverInstallationWizard
                 tempParam = new CFunParam();
 
                 tempParam.Name = strCategory;
-                tempParam.FunDesc = IteratorStepVar.ToString();
+                tempParam.FunDesc = IteratorStepVar.Name;
                 tempParam.CurentVal = IteratorStepVar.CurentVal;
                 tempParam.Addr = IteratorStepVar.Addr;
 

@@ -21,13 +21,20 @@ namespace DriverInstallationWizard.Pages
 
         /// <summary>
         /// The view model is built on the first Loaded, once the BasePage ancestor can be found,
-        /// and kept when the tab is shown again.
+        /// and kept when the tab is shown again. Its RequestClose hides the wizard and drops it, so
+        /// the next Loaded starts a fresh one.
         /// </summary>
         private void OnLoad(object sender, RoutedEventArgs e)
         {
             if (_viewModel == null)
             {
                 _viewModel = new DIDOSettingWizardPageViewModel(Helper.FindVisualParent<BasePage>(this));
+                _viewModel.RequestClose += (s, a) =>
+                {
+                    _viewModel = null;
+                    userControlWizard1.Visibility = Visibility.Collapsed;
+                };
+                userControlWizard1.Visibility = Visibility.Visible;
                 DataContext = _viewModel;
             }
         }

@@ -10,9 +10,35 @@ namespace DriverInstallationWizard.ViewModel
     /// </summary>
     class MDISettingViewModel : ViewModelBase
     {
+        /// <summary>
+        /// Each option list is its stop mode parameter's own items, opening on the value an earlier
+        /// step set, else the drive's. Without a base page the lists stay empty.
+        /// </summary>
         public MDISettingViewModel(BasePage basePage)
         {
             _basePage = basePage;
+            if (basePage != null)
+            {
+                _varInfoServoOff = basePage.GetVarInfo(ServoOffAddr);
+                _varInfoServoOff.Addr = ServoOffAddr;
+                VarInfoServoOffIterms = _varInfoServoOff.Items;
+                ServoOffMode = basePage.GetSelectValue(VarInfoServoOffIterms, ServoOffAddr);
+
+                _varInfoFaultNo1 = basePage.GetVarInfo(FaultNo1Addr);
+                _varInfoFaultNo1.Addr = FaultNo1Addr;
+                VarInfoFaultNo1Iterms = _varInfoFaultNo1.Items;
+                Fault1Mode = basePage.GetSelectValue(VarInfoFaultNo1Iterms, FaultNo1Addr);
+
+                _varInfoFaultNo2 = basePage.GetVarInfo(FaultNo2Addr);
+                _varInfoFaultNo2.Addr = FaultNo2Addr;
+                VarInfoFaultNo2Iterms = _varInfoFaultNo2.Items;
+                Fault2Mode = basePage.GetSelectValue(VarInfoFaultNo2Iterms, FaultNo2Addr);
+
+                _varInfoBeyond = basePage.GetVarInfo(BeyondAddr);
+                _varInfoBeyond.Addr = BeyondAddr;
+                VarInfoBeyondIterms = _varInfoBeyond.Items;
+                BeyondMode = basePage.GetSelectValue(VarInfoBeyondIterms, BeyondAddr);
+            }
         }
 
         #region 属性
@@ -171,20 +197,35 @@ namespace DriverInstallationWizard.ViewModel
             }
         }
         /// <summary>
-        /// Does nothing when the page was built without a base page. The step tag tells the host
-        /// which wizard step the values come from.
+        /// Does nothing when the page was built without a base page. The brake choice goes to the
+        /// base page for the DI/DO step, and the chosen stop modes to the host as the stop step; a
+        /// list without a choice is left out.
         /// </summary>
         public void OnApply()
         {
             if (_basePage != null)
             {
                 //发布消息
+                _basePage.IsUseBrake = IsUseBrake;
 
                 Collection<VariableInfo_Iner> vars = new Collection<VariableInfo_Iner>();
+                AddChoice(vars, _varInfoServoOff, ServoOffMode);
+                AddChoice(vars, _varInfoFaultNo1, Fault1Mode);
+                AddChoice(vars, _varInfoFaultNo2, Fault2Mode);
+                AddChoice(vars, _varInfoBeyond, BeyondMode);
 
-                _basePage.OnNotifyApplyed(StepType.Step_MDISetting, vars);
+                _basePage.OnNotifyApplyed(StepType.Step_StopModeSetting, vars);
             }
 
+        }
+
+        private static void AddChoice(Collection<VariableInfo_Iner> vars, VariableInfo_Iner varInfo, VariableItem_Iner choice)
+        {
+            if (choice != null)
+            {
+                varInfo.CurentVal = choice.ItemVal;
+                vars.Add(varInfo);
+            }
         }
 
         #region 私有变量
@@ -205,6 +246,16 @@ namespace DriverInstallationWizard.ViewModel
 
         private Command.RelayCommand _applyCommand;
         private bool _isUseBrake;
+
+        // The stop mode parameters: no file gives these addresses (see the issue).
+        readonly int ServoOffAddr = 517;
+        readonly int FaultNo2Addr = 518;
+        readonly int BeyondAddr = 519;
+        readonly int FaultNo1Addr = 520;
+        VariableInfo_Iner _varInfoServoOff = new VariableInfo_Iner();
+        VariableInfo_Iner _varInfoFaultNo1 = new VariableInfo_Iner();
+        VariableInfo_Iner _varInfoFaultNo2 = new VariableInfo_Iner();
+        VariableInfo_Iner _varInfoBeyond = new VariableInfo_Iner();
         #endregion
     }
 }

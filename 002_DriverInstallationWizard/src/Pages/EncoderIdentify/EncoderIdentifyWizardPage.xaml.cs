@@ -22,13 +22,17 @@ namespace DriverInstallationWizard.Pages.EncoderIdentify
 
         /// <summary>
         /// The view model is built on Loaded because the BasePage ancestor is only reachable once
-        /// the page is in the visual tree. Each Loaded starts the wizard afresh.
+        /// the page is in the visual tree. Each Loaded starts the wizard afresh; its RequestClose
+        /// hides the page until then.
         /// </summary>
         private void OnLoad(object sender, RoutedEventArgs e)
         {
             BasePage basePage = Helper.FindVisualParent<BasePage>(this);
 
-            this.DataContext = new EncoderIdentifyWizardViewModel(basePage);
+            var viewModel = new EncoderIdentifyWizardViewModel(basePage);
+            viewModel.RequestClose += (s, a) => Visibility = Visibility.Collapsed;
+            Visibility = Visibility.Visible;
+            this.DataContext = viewModel;
         }
     }
 }

@@ -40,6 +40,9 @@ namespace DriverInstallationWizard.Pages.EncoderPages
             BasePage basePage = Helper.FindVisualParent<BasePage>(this);
 
             FullClosedEncoderSettingWizardViewModel viewModel = new FullClosedEncoderSettingWizardViewModel(basePage,_bUseFullLoop);
+            // RequestClose hides the page until the next Loaded starts a fresh wizard.
+            viewModel.RequestClose += (s, a) => Visibility = Visibility.Collapsed;
+            Visibility = Visibility.Visible;
 
             // Loaded can fire again when the page re-enters the tree, which builds a fresh view
             // model each time.

@@ -23,7 +23,8 @@ namespace DriverInstallationWizard.Pages.PisitonMode
 
         /// <summary>
         /// The view model is built on Loaded because the BasePage ancestor is only reachable once
-        /// the page is in the visual tree. Without one nothing is assigned.
+        /// the page is in the visual tree. Without one nothing is assigned. The wizard's
+        /// RequestClose hides the page until the next Loaded starts a fresh one.
         /// </summary>
         private void OnLoad(object sender, RoutedEventArgs e)
         {
@@ -31,7 +32,10 @@ namespace DriverInstallationWizard.Pages.PisitonMode
 
             if (basePage != null)
             {
-                this.DataContext = new PulseSettingWizardViewModel(basePage);
+                var viewModel = new PulseSettingWizardViewModel(basePage);
+                viewModel.RequestClose += (s, a) => Visibility = Visibility.Collapsed;
+                Visibility = Visibility.Visible;
+                this.DataContext = viewModel;
             }
         }
     }

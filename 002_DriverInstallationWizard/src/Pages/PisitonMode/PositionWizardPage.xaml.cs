@@ -28,6 +28,8 @@ namespace DriverInstallationWizard.Pages.PisitonMode
             // The view model is chosen on Loaded and not in the constructor, because BasePage is
             // found by walking visual parents. Those exist only once the page is in the tree.
             BasePage basePage = InoFunctionDiagramControl.Utility.Helper.FindVisualParent<BasePage>(this);
+            // The wizard's RequestClose hides the page until the next Loaded starts a fresh one.
+            Visibility = Visibility.Visible;
 
             if (basePage != null)
             {
@@ -38,6 +40,7 @@ namespace DriverInstallationWizard.Pages.PisitonMode
                     case Define.ParamSettingType.Position_Pulse:
                         {
                             ViewModel.PositonMode.PulseSettingWizardViewModel viewModel = new ViewModel.PositonMode.PulseSettingWizardViewModel(basePage);
+                            viewModel.RequestClose += OnRequestClose;
                             this.DataContext = viewModel;
                         }
                         break;
@@ -45,6 +48,7 @@ namespace DriverInstallationWizard.Pages.PisitonMode
                     case Define.ParamSettingType.Position_StepByStep:
                         {
                             ViewModel.PositonMode.StepCountWizardViewModel viewModel = new ViewModel.PositonMode.StepCountWizardViewModel(basePage);
+                            viewModel.RequestClose += OnRequestClose;
                             this.DataContext = viewModel;
                         }
                         break;
@@ -52,6 +56,7 @@ namespace DriverInstallationWizard.Pages.PisitonMode
                     case Define.ParamSettingType.Position_MultiFragment:
                         {
                             ViewModel.PositonMode.FragmentWizardViewModel viewModel = new ViewModel.PositonMode.FragmentWizardViewModel(basePage);
+                            viewModel.RequestClose += OnRequestClose;
                             this.DataContext = viewModel;
                         }
                         break;
@@ -59,6 +64,11 @@ namespace DriverInstallationWizard.Pages.PisitonMode
                         break;
                 }
             }
+        }
+
+        private void OnRequestClose(object sender, System.EventArgs e)
+        {
+            Visibility = Visibility.Collapsed;
         }
     }
 }

@@ -16,12 +16,15 @@ namespace DriverInstallationWizard.Pages.SpeedMode
         }
         /// <summary>
         /// Built on Loaded because the BasePage ancestor is only reachable once the page is in the
-        /// visual tree; with none, null is passed on.
+        /// visual tree; with none, null is passed on. The wizard's RequestClose hides the page
+        /// until the next Loaded starts a fresh one.
         /// </summary>
         private void OnLoad(object sender, RoutedEventArgs e)
         {
             var ucContainer = Helper.FindVisualParent<BasePage>(this);
             var torqueBiasViewModel = new ViewModel.SpeedMode.SpeedModeWizardViewModel(ucContainer);
+            torqueBiasViewModel.RequestClose += (s, a) => Visibility = Visibility.Collapsed;
+            Visibility = Visibility.Visible;
             this.DataContext = torqueBiasViewModel;
         }
        

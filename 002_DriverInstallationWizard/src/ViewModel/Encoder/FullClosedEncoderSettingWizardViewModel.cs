@@ -10,20 +10,25 @@ using InoFunctionDiagramControl.Interface;
 namespace DriverInstallationWizard.ViewModel.Encoder
 {
     /// <summary>
-    /// Two-page encoder setup: pulse count first, then rotation direction. After the last page,
-    /// every page's SettingVars go to the page in one list and the wizard asks to close.
+    /// Two-page external encoder setup, shown only with the full closed loop: pulse count first,
+    /// then rotation direction. After the last page, every page's SettingVars go to the page in
+    /// one list and the wizard asks to close.
     /// </summary>
     public class FullClosedEncoderSettingWizardViewModel : INotifyPropertyChanged
     {
 
         private BasePage _basePage;
+        private readonly bool _bUseFullLoop;
         #region Constructor
 
         public FullClosedEncoderSettingWizardViewModel(BasePage basePage,bool bUseFullLoop)
         {
             _basePage = basePage;
+            _bUseFullLoop = bUseFullLoop;
             // Reading Pages builds the page list, so the first page is current from the start.
-            this.CurrentPage = this.Pages[0];
+            // Without the full closed loop there is no external encoder and so no page.
+            if (this.Pages.Count > 0)
+                this.CurrentPage = this.Pages[0];
        
         }
         #endregion // Constructor
@@ -191,8 +196,11 @@ namespace DriverInstallationWizard.ViewModel.Encoder
          // Both pages are built here, so their constructors run before the first page is shown.
          var pulseCountVM= new EncoderIdentify.ExternalEncoderPulseCountViewModel(this._basePage);
             var RotationVM = new EncoderIdentify.ExternalEncoderUsingModeViewModel(this._basePage);
-           list.Add(pulseCountVM);
-          list.Add(RotationVM);
+            if (_bUseFullLoop)
+            {
+                list.Add(pulseCountVM);
+                list.Add(RotationVM);
+            }
             _pages = new ReadOnlyCollection<ViewModelWizardBase>(list);
         }
 

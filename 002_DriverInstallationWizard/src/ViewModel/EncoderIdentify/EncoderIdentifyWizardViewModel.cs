@@ -12,14 +12,15 @@ namespace DriverInstallationWizard.ViewModel.EncoderIdentify
 {
     /// <summary>
     /// Encoder step: the encoder type page first, then the absolute encoder page when an absolute
-    /// encoder was chosen. After the last page every page's SettingVars go to the base page as
-    /// Step_EncodeSetting and the wizard asks to close.
+    /// encoder was chosen, then the position feedback page. After the last page every page's
+    /// SettingVars go to the base page as Step_EncodeSetting and the wizard asks to close.
     /// </summary>
     public class EncoderIdentifyWizardViewModel : INotifyPropertyChanged
     {
         private readonly BasePage _basePage;
         private readonly EncoderIdentifySettingViewMode _stepEncoderIdentify;
         private readonly AbsoluteEncoderSettingViewModel _stepAbsoluteEncoder;
+        private readonly FullLoopEncoderFeedbackViewModel _stepFullLoopFeedback;
 
         #region Constructor
 
@@ -28,7 +29,8 @@ namespace DriverInstallationWizard.ViewModel.EncoderIdentify
             _basePage = basePage;
             _stepEncoderIdentify = new EncoderIdentifySettingViewMode(basePage);
             _stepAbsoluteEncoder = new AbsoluteEncoderSettingViewModel(basePage);
-            // Reading Pages builds the list holding only the encoder type page.
+            _stepFullLoopFeedback = new FullLoopEncoderFeedbackViewModel(basePage);
+            // Reading Pages builds the list holding the encoder type and feedback pages.
             this.CurrentPage = this.Pages[0];
         }
         #endregion // Constructor
@@ -72,7 +74,7 @@ namespace DriverInstallationWizard.ViewModel.EncoderIdentify
 
         /// <summary>
         /// Going back to the encoder type page drops the absolute encoder page, so the next Next
-        /// adds it again only if the type still asks for it.
+        /// inserts it again only if the type still asks for it.
         /// </summary>
         void MoveToPreviousPage()
         {
@@ -81,11 +83,7 @@ namespace DriverInstallationWizard.ViewModel.EncoderIdentify
                 this.CurrentPage = this.Pages[this.CurrentPageIndex - 1];
                 if (this.CurrentPage == _stepEncoderIdentify)
                 {
-                    while (_pages.Count > 1)
-                    {
-                        _pages.RemoveAt(1);
-                    }
-                    this.OnPropertyChanged("IsOnLastPage");
+                    _pages.Remove(_stepAbsoluteEncoder);
                 }
             }
         }
@@ -115,7 +113,7 @@ namespace DriverInstallationWizard.ViewModel.EncoderIdentify
 
         /// <summary>
         /// A page that fails its check stays current. Leaving the encoder type page with an
-        /// absolute encoder appends the absolute encoder page; from the last page the settings are
+        /// absolute encoder inserts the absolute encoder page; from the last page the settings are
         /// applied.
         /// </summary>
         void MoveToNextPage()
@@ -128,7 +126,7 @@ namespace DriverInstallationWizard.ViewModel.EncoderIdentify
             if (this.CurrentPage == _stepEncoderIdentify && _stepEncoderIdentify.IsAbsoluteEncoder
                 && !_pages.Contains(_stepAbsoluteEncoder))
             {
-                _pages.Add(_stepAbsoluteEncoder);
+                _pages.Insert(1, _stepAbsoluteEncoder);
             }
 
             if (this.CurrentPageIndex < this.Pages.Count - 1)
@@ -187,7 +185,7 @@ namespace DriverInstallationWizard.ViewModel.EncoderIdentify
         }
 
         /// <summary>
-        /// 是否是最后一页: the encoder type page counts as last while it is the only page.
+        /// 是否是最后一页
         /// </summary>
         public bool IsOnLastPage
         {
@@ -200,7 +198,7 @@ namespace DriverInstallationWizard.ViewModel.EncoderIdentify
             {
                 if (_pages == null)
                 {
-                    _pages = new Collection<ViewModelWizardBase>(new List<ViewModelWizardBase> { _stepEncoderIdentify });
+                    _pages = new Collection<ViewModelWizardBase>(new List<ViewModelWizardBase> { _stepEncoderIdentify, _stepFullLoopFeedback });
                 }
                 return _pages;
             }

@@ -52,8 +52,9 @@ namespace DriverInstallationWizard.ViewModel.PositonMode{
         /// </summary>
         public ObservableCollection<FregmentModel> Fragments { get { return _lstFragment; } }
         /// <summary>
-        /// Writes each row's value back to the variable with the same address, then exposes the
-        /// whole list as SettingVars. Range limits are already enforced by the CurrentVal setter.
+        /// Writes each row's value back to the variable with the same address, then gives
+        /// SettingVars a copy of the whole list, so the next Clear leaves _lstVar whole. Range
+        /// limits are already enforced by the CurrentVal setter.
         /// </summary>
         public override bool IsValid(){
             SettingVars.Clear();
@@ -63,7 +64,7 @@ namespace DriverInstallationWizard.ViewModel.PositonMode{
                 if (temp != null)
                     temp.CurentVal = fragment.CurrentVal;
             }
-            SettingVars = _lstVar;
+            SettingVars = new Collection<VariableInfo_Iner>(_lstVar.ToList());
             return true;
         }
     }

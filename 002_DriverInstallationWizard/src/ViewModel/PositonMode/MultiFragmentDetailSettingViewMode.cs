@@ -142,7 +142,7 @@ internal class MultiFragmentDetailSettingViewMode : ViewModelWizardBase
         set
         {
             _marginMode = value;
-            OnPropertyChanged("BrakResistorMode");
+            OnPropertyChanged("MarginMode");
         }
     }
 

@@ -42,7 +42,7 @@ namespace DriverInstallationWizard.ViewModel.TorqueMode
              set
              {
                  _iTorqueH0706Setting = value;
-                 OnPropertyChanged("TorqueCommandDownSetting");
+                 OnPropertyChanged("TorqueH0706Setting");
              }
 
 
