@@ -10,8 +10,8 @@ namespace DIDOSettingPage.ViewModel
     class AOSettingViewViewModel : ViewModelBase
     {
         /// <summary>
-        /// AO offset and standard parameter addresses. No file gives them: -1 names no variable,
-        /// so the host reads and writes nothing until the addresses are filled in.
+        /// AO offset and standard parameter addresses. No file gives them; while one is -1 its
+        /// command does nothing, so no made-up address reaches the host.
         /// </summary>
         private readonly int AO1OffsetAddr = -1;
         private readonly int AO1StandardAddr = -1;
@@ -81,7 +81,7 @@ namespace DIDOSettingPage.ViewModel
         /// </summary>
         private void DownLoadOffset(int addr)
         {
-            if (_basePage == null)
+            if (_basePage == null || addr < 0)
             {
                 return;
             }
@@ -99,7 +99,7 @@ namespace DIDOSettingPage.ViewModel
         /// </summary>
         private void DownLoadStandard(int addr)
         {
-            if (_basePage == null)
+            if (_basePage == null || addr < 0)
             {
                 return;
             }
