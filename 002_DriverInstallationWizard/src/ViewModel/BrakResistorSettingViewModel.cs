@@ -11,6 +11,7 @@ namespace DriverInstallationWizard.ViewModel
     /// </summary>
     class BrakResistorSettingViewModel : ViewModelBase
     {
+        // No file gives this address.
         readonly int BrakResistorAddr = 537;
         private VariableInfo_Iner _varInfoBrakResistor = new VariableInfo_Iner();
         private Collection<VariableItem_Iner> _varInfoBrakResistorIterms;

@@ -247,7 +247,7 @@ namespace DriverInstallationWizard.ViewModel
         private Command.RelayCommand _applyCommand;
         private bool _isUseBrake;
 
-        // The stop mode parameters: no file gives these addresses (see the issue).
+        // The stop mode parameters: no file gives these addresses.
         readonly int ServoOffAddr = 517;
         readonly int FaultNo2Addr = 518;
         readonly int BeyondAddr = 519;

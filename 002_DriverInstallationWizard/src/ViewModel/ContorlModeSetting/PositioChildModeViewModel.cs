@@ -13,7 +13,7 @@ namespace DriverInstallationWizard.ViewModel.ContorlModeSetting
     /// </summary>
     class PositioChildModeViewModel : ViewModelWizardBase
     {
-        readonly int ModeAddr = 1280; //位置指令来源
+        readonly int ModeAddr = 1280; //位置指令来源; no file gives this address
         private Collection<VariableItem_Iner> _lstPositionMode;
         private VariableItem_Iner _selectMode;
 

@@ -13,6 +13,7 @@ namespace DriverInstallationWizard.ViewModel.PositonMode
         private int _threshold;
         private double _gearRate;
 
+        // The address its page reads in ComandLocationFinishThreshold.xaml.cs.
         readonly int ThresholdAddr = 1301;
         private VariableInfo_Iner _varInfoThreshold = new VariableInfo_Iner();
 

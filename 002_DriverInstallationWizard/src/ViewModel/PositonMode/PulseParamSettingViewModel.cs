@@ -18,7 +18,7 @@ namespace DriverInstallationWizard.ViewModel.PositonMode
         VariableInfo_Iner _varInfo = new VariableInfo_Iner();
 
         /// <summary>
-        /// Address of the pulse input terminal parameter.
+        /// Address of the pulse input terminal parameter; no file gives it.
         /// </summary>
         readonly int MainAddr = 1281;
         #endregion

@@ -12,6 +12,7 @@ namespace DriverInstallationWizard.ViewModel.PositonMode
     {
         private int _pulseCountPerCycle;
 
+        // No file gives this address.
         readonly int PulseCountAddr = 1282;
         private VariableInfo_Iner _varInfoPulseCount = new VariableInfo_Iner();
 

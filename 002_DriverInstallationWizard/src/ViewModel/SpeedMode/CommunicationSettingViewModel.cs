@@ -12,6 +12,7 @@ internal class CommunicationSettingViewModel : ViewModelWizardBase
 {
     private int _iCommunicationSpeedSetting;
 
+    // No file gives this address.
     private readonly int CommunicationSpeedSettingAddr = 12553;
 
     private VariableInfo_Iner _varInfoCommunicationSpeedSetting = new();

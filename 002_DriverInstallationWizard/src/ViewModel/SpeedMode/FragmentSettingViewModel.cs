@@ -14,8 +14,8 @@ namespace DriverInstallationWizard.ViewModel.SpeedMode
     {
         private readonly ObservableCollection<FregmentModel> _lstFragment;
         /// <summary>
-        /// Parameter addresses of the 16 speed segments: speed, run time and ramp of each. Their
-        /// order sets the row order of Fragments and _lstVar.
+        /// Parameter addresses of the speed segments; no file gives them. Their order sets the
+        /// row order of Fragments and _lstVar.
         /// </summary>
         private readonly int[] _arrFragmentAddr =
             new[]{
