@@ -1,8 +1,9 @@
 // Stand-in for the login service, the product-line/expert lists and the /herald and /drs
 // WebSocket servers of the remote-debug plug-in (see Program.cs). Each WebSocket request is
 // answered with its own id and type and content code "0", msg "ok"; "message" frames are relayed
-// to the registered users in their "to"; a second "regist" of a user on the same path pushes
-// {"type":"kick","to":[uid]} to that user's older connection.
+// to the registered users in their "to"; a second "regist" of a user on /herald pushes
+// {"type":"kick","to":[uid]} to that user's older connection, as 008's kick handler on that
+// socket expects when the same account logs in elsewhere (its msgHaveSameAccountLogin).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -145,7 +146,7 @@ namespace RemoteServers
                         return;
                     case "regist":
                         var key = endpoint.Path + " " + from;
-                        if (_users.TryGetValue(key, out var older) && older != endpoint)
+                        if (endpoint.Path == "/herald" && _users.TryGetValue(key, out var older) && older != endpoint)
                         {
                             older.SendText(Frame("kick", Guid.NewGuid().ToString(), from, null).ToString(Formatting.None));
                         }

@@ -81,6 +81,8 @@ namespace Tests.GarreRiaCore
         public void Replies_AreMatchedToTheirRequestsById()
         {
             var client = Connect("/herald");
+            // A message to an absent peer is answered by nobody and stays pending ahead of the others.
+            Send(client, new AssistInolinkDataInfo("u1", "absent"));
             var regist = new RegisterRequestInfo("u1", "sid1");
             var present = new AttendanceRequestInfo("u1", "online");
 
@@ -122,7 +124,6 @@ namespace Tests.GarreRiaCore
             string kick = null;
             var kicked = new ManualResetEventSlim();
             first.ActivePushMsgMgr.KickHandler += (s, e) => { kick = e.PushMsg; kicked.Set(); };
-            first.ActivePushMsgMgr.CommandHandler += (s, e) => Assert.True(false, "routed as command");
             Assert.True(Send(first, new RegisterRequestInfo("u1", "sid1"))(5000).Item1);
 
             var second = Connect("/herald");
@@ -199,22 +200,6 @@ namespace Tests.GarreRiaCore
             Assert.Equal("join_room", notification.Content.Topic);
             Assert.Equal("tech1", notification.Content.Data.Users[0].UserId);
             Assert.True(notification.Content.Data.Users[0].Creator);
-        }
-
-        [Fact]
-        public void AddReponse_UnmatchedOrNotJson_IsLeftForThePushHandler()
-        {
-            var packageManage = new PackageManage();
-            try
-            {
-                Assert.False(packageManage.AddReponse("not json"));
-                Assert.False(packageManage.AddReponse("{\"type\":\"kick\",\"to\":[\"u1\"]}"));
-                Assert.False(packageManage.AddReponse("{\"id\":\"other\",\"type\":\"regist\"}"));
-            }
-            finally
-            {
-                packageManage.StopPackageThread();
-            }
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Controls;
 using GarreRia.Core.Communication;
 using GarreRia.Core.Communication.Data;
+using GarreRia.Core.Model.Data;
 using GarreRia.Core.Communication.DataParser;
 using GarreRia.Core.Interface;
 using GarreRia.Core.Model;
