@@ -5,7 +5,6 @@ set -o pipefail
 cd "$(dirname "$0")"
 dotnet build ServoSuite.sln -c Release -nologo -v quiet || { echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
-export MONO_IOMAP=all
 mono "$runner" tests/bin/Release/net48/Tests.dll -noshadow -nologo | tee /tmp/xunit-out.$$
 rc=$?
 line=$(grep -A 50 '=== TEST EXECUTION SUMMARY ===' /tmp/xunit-out.$$ | grep -E 'Total: ' | tail -1)
