@@ -10,7 +10,8 @@ namespace Tests.RenroTia
     /// <summary>
     /// The scope channel picker's view model as the host drives it. OnItemChecked (and so the
     /// sixty-channel limit, the select veto and group ticking) shows a WPF MessageBox in the
-    /// same method chain and cannot load under Mono; these tests keep to the other paths.
+    /// same method chain and cannot load under Mono; these tests keep to the other paths, and
+    /// tick a group only while the control is disabled, which returns before that chain.
     /// </summary>
     public class ChannelControlTests
     {
@@ -108,20 +109,29 @@ namespace Tests.RenroTia
         }
 
         [Fact]
-        public void DisabledControl_DisablesLeavesAndIgnoresClicks()
+        public void DisabledControl_DisablesLeavesAndIgnoresLeafAndGroupClicks()
         {
             var interop = new FakeInterop();
             GroupItemViewModel motor;
             ControlViewModel viewModel = Build(interop, out motor);
             var leaf1 = (LeafItemViewModel)motor.Collection[0];
+            var leaf2 = (LeafItemViewModel)motor.Collection[1];
             viewModel.UpdateItemState("m", 1, true);
 
             viewModel.Enabled = false;
             viewModel.OnItemUnChecked(leaf1);
-            viewModel.OnItemDblClick((LeafItemViewModel)motor.Collection[1]);
+            viewModel.OnItemDblClick(leaf2);
+            motor.State = true;
+            viewModel.OnGroupItemChecked(motor);
+            bool tickedGroupStays = motor.State;
+            motor.State = false;
+            viewModel.OnGroupItemUnChecked(motor);
 
             Assert.False(leaf1.Enabled);
             Assert.Empty(interop.Calls);
+            Assert.Equal(new[] { true, false }, new[] { leaf1.State, leaf2.State });
+            Assert.False(tickedGroupStays);
+            Assert.True(motor.State);
         }
     }
 }

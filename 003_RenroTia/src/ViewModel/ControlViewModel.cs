@@ -80,9 +80,9 @@ namespace RenroTia.ViewModel
                     return;
                 }
 
-                // Pushes the flag to every leaf checkbox; group checkboxes are not bound to it.
-                // OnItemChecked, OnItemUnChecked and OnItemDblClick also refuse work while
-                // disabled.
+                // Pushes the flag to every leaf checkbox; group checkboxes are not bound to it, so
+                // OnGroupItemChecked and OnGroupItemUnChecked put a clicked group box back, and
+                // OnItemChecked, OnItemUnChecked and OnItemDblClick refuse work while disabled.
                 _enabled = value;
 
                 UpdateItemCheckState(Collection);
@@ -633,6 +633,12 @@ namespace RenroTia.ViewModel
                 return false;
             }
 
+            if (!_enabled)
+            {
+                groupViewModel.State = false;
+                return false;
+            }
+
             // Each unchecked leaf is ticked and passed to OnItemChecked, which may turn it back
             // off. The first refusal stops the walk: earlier leaves stay selected and the group
             // stays checked. For example, with 58 recorded and a group of 5, two pass, the third
@@ -680,6 +686,12 @@ namespace RenroTia.ViewModel
         {
             if (groupViewModel == null)
             {
+                return;
+            }
+
+            if (!_enabled)
+            {
+                groupViewModel.State = true;
                 return;
             }
 
