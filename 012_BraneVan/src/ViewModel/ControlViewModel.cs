@@ -208,10 +208,11 @@ namespace BraneVan.ViewModel
             }
 
             var channelIndex = itemViewModel.ChannelIndex;
-            // If the host refuses, the channel stays in the selection record and still counts
-            // toward the limit.
+            // If the host refuses, the box is ticked again and the channel stays in the selection
+            // record, still counting toward the limit.
             if (_interop != null && !_interop.OnUnSelect(channelIndex))
             {
+                itemViewModel.State = true;
                 return;
             }
 

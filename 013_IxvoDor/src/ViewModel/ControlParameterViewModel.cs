@@ -622,8 +622,8 @@ namespace IxvoDor.ViewModel
         }
 
         /// <summary>
-        /// If the host refuses, the entry stays recorded. This method never changes State, so
-        /// callers set it themselves.
+        /// Callers clear State before calling. If the host refuses, State is set back to true and
+        /// the entry stays recorded.
         /// </summary>
         public void OnItemUnChecked(LeafParameterItemViewModel itemViewModel)
         {
@@ -637,6 +637,7 @@ namespace IxvoDor.ViewModel
             {
                 if (!_interop.OnUnSelect(moduleId, channelIndex))
                 {
+                    itemViewModel.State = true;
                     return;
                 }
             }
