@@ -269,12 +269,13 @@ namespace IxvoDor.ViewModel
 
         public void UpdateActiveItemViewModel(LeafParameterItemViewModel leafItemViewModel)
         {
-            // A null leaf is ignored, and passing the current active leaf again changes nothing.
+            // A null leaf is ignored. Passing the current active leaf again highlights it again,
+            // since a host refusal in OnSelectedItemChanged may have cleared its highlight.
             if (leafItemViewModel == null)
             {
                 return;
             }
-            if (_selectedViewModel != leafItemViewModel)
+            if (_selectedViewModel != leafItemViewModel || !leafItemViewModel.IsSelected)
             {
                 LeafParameterItemViewModel item = (_selectedViewModel as LeafParameterItemViewModel);
                 if (leafItemViewModel == item)
