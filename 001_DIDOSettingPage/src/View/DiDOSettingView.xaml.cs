@@ -50,6 +50,8 @@ namespace DIDOSettingPage.View
                             _settingVeiw = new DidoSetttinFor520NControl();  
                     }
 
+                    // Any other drive gets the general panel, as its monitor is the general one.
+                    _settingVeiw ??= new DIDOSettingControl();
                     _settingVeiw?.InitUI(pageview);
                     ContentControl.Content = new Frame() { Content = _settingVeiw };
                 }

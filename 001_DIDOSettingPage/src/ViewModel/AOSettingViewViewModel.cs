@@ -10,13 +10,13 @@ namespace DIDOSettingPage.ViewModel
     class AOSettingViewViewModel : ViewModelBase
     {
         /// <summary>
-        /// AO offset and standard parameter addresses. No file gives them; while one is -1 its
-        /// command does nothing, so no made-up address reaches the host.
+        /// AO offset (mV) and standard (multiplier) parameter addresses: AO1 at 1075/1076, AO2 at
+        /// 1078/1079, each after its signal selection (1074, 1077).
         /// </summary>
-        private readonly int AO1OffsetAddr = -1;
-        private readonly int AO1StandardAddr = -1;
-        private readonly int AO2OffsetAddr = -1;
-        private readonly int AO2StandardAddr = -1;
+        private readonly int AO1OffsetAddr = 1075;
+        private readonly int AO1StandardAddr = 1076;
+        private readonly int AO2OffsetAddr = 1078;
+        private readonly int AO2StandardAddr = 1079;
 
         private RelayCommand _onClickAO1Offset;
         private RelayCommand _onClickAO1Standard;
@@ -81,7 +81,7 @@ namespace DIDOSettingPage.ViewModel
         /// </summary>
         private void DownLoadOffset(int addr)
         {
-            if (_basePage == null || addr < 0)
+            if (_basePage == null)
             {
                 return;
             }
@@ -99,7 +99,7 @@ namespace DIDOSettingPage.ViewModel
         /// </summary>
         private void DownLoadStandard(int addr)
         {
-            if (_basePage == null || addr < 0)
+            if (_basePage == null)
             {
                 return;
             }
