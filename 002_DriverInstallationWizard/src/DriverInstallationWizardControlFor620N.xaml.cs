@@ -84,8 +84,16 @@ namespace DriverInstallationWizard
                 }
             }
 
-            // Saves before moving to the next step's tab.
-            MainTabcontrol.SelectedItem = this.MotorEncodeSetting;
+            // Saves before moving to the next step's tab. With the motor's own encoder the motor
+            // encoder step has no page, so it is applied here with no variables and goes on.
+            if (MotorEncodeSettinItem.IsUseFullClosedLoop)
+            {
+                MainTabcontrol.SelectedItem = this.MotorEncodeSetting;
+            }
+            else
+            {
+                OnNotifyApplyed(StepType.Step_MotorEncoderSetting, new Collection<VariableInfo_Iner>());
+            }
         }
 
         public void MotorEncoderSetting_ChangeApply(Collection<VariableInfo_Iner> arrVar)

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using DriverInstallationWizard.Command;
 using DriverInstallationWizard.Define;
 using DriverInstallationWizard.Pages;
-using DriverInstallationWizard.ViewModel.TorqueMode;
 using InoFunctionDiagramControl.Interface;
 
 
@@ -96,9 +95,9 @@ namespace DriverInstallationWizard.ViewModel.SpeedMode
         }
 
         /// <summary>
-        /// Steps back, then drops every page between the new current page and the final one.
-        /// Without this, moving forward again would insert the source-dependent pages a second
-        /// time.
+        /// Steps back. Back on a source page drops the pages its Next inserted, up to the next
+        /// fixed page (source B or the signal-width page); without this, moving forward again would
+        /// insert them a second time.
         /// </summary>
         private void MoveToPreviousPage()
         {
@@ -106,12 +105,13 @@ namespace DriverInstallationWizard.ViewModel.SpeedMode
             {
                 this.CurrentPage = this.Pages[this.CurrentPageIndex - 1];
 
-                // The index is taken after CurrentPage has changed. Example: [A, Digital, Ramp,
-                // Width] with Ramp current. Going back to Digital gives index 2 and count 2, so
-                // the loop removes only Ramp and leaves [A, Digital, Width].
+                // Example: [A, Digital, B, Width] with Digital current. Going back to A removes
+                // only Digital and leaves [A, B, Width]; going back from an inserted Ramp to its
+                // Digital removes nothing.
                 int index = CurrentPageIndex + 1;
-                for (int count = _pages.Count - index; count-- > 1; )
-                    _pages.RemoveAt(index);
+                if (CurrentPage == _setpSpeedModeSourceASettng || CurrentPage == _setpSpeedModeSourceBSettng)
+                    while (_pages[index] != _setpSpeedModeSourceBSettng && _pages[index] != _setpSpeedSignalWidthSetting)
+                        _pages.RemoveAt(index);
             }
         }
 

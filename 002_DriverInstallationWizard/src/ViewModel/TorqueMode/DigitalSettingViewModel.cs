@@ -18,6 +18,11 @@ namespace DriverInstallationWizard.ViewModel.TorqueMode
         int TorqueCommandKeyboardSettingAddr = 1795;
 
         VariableInfo_Iner _varInfoTorqueCommandKeyboardSetting = new VariableInfo_Iner();
+
+        /// <summary>
+        /// Resource key of the out-of-range message; the speed wizard's keyboard page sets its own.
+        /// </summary>
+        protected string _boundaryKey = "TorqueInstructionSettingBoundary";
         #endregion
 
         #region Ctor
@@ -74,7 +79,7 @@ namespace DriverInstallationWizard.ViewModel.TorqueMode
             if (TorqueCommandKeyboardSetting < minVal || TorqueCommandKeyboardSetting > maxVal)
             {
                 // The boundary text gets the minimum as {0} and the maximum as {1}.
-                string message = string.Format((string)Application.Current.FindResource("TorqueInstructionSettingBoundary"), minVal, maxVal);
+                string message = string.Format((string)Application.Current.FindResource(_boundaryKey), minVal, maxVal);
                 System.Windows.Forms.MessageBox.Show(message);
                 // Returning before SettingVars is touched leaves the previous settings in place
                 // when the value is out of range.

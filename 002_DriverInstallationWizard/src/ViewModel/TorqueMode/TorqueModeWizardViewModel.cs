@@ -96,14 +96,14 @@ namespace DriverInstallationWizard.ViewModel.TorqueMode
             {
                 this.CurrentPage = this.Pages[this.CurrentPageIndex - 1];
 
-                // Drops every page after the new current page except the final entry, so inserted
-                // input pages are rebuilt from the next selection. For example, with [A, Digital,
-                // Filter], going back from Digital to A gives startIndex 1 and removeCnt 2, which
-                // removes only Digital.
+                // Drops the pages after the new current page up to the next fixed page (source B or
+                // the filter page), so inserted input pages are rebuilt from the next selection.
+                // For example, with [A, Digital, B, Filter], going back from Digital to A removes
+                // only Digital and leaves [A, B, Filter].
                 var startIndex = this.CurrentPageIndex + 1;
-                var removeCnt = this._pages.Count - startIndex;
 
-                while (removeCnt-- > 1)
+                while (this._pages[startIndex] != this._setpTorqueModeSourceBSettng
+                    && this._pages[startIndex] != this._stepTorqueFilterWaveConstSetting)
                     this._pages.RemoveAt(startIndex);
             }
         }
