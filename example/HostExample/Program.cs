@@ -85,12 +85,16 @@ namespace HostExample
                 case "login":
                     var login = new ObvaTo.Core.EvbevioParamUpgrade();
                     Loaded += (s, e) => Console.WriteLine("Login " + login.Login() + ", GetSid " + login.GetSid());
+                    Closing += (s, e) => Console.WriteLine("Close " + login.Close());
                     break;
                 case "remote":
                     var remote = new GarreRia.Core.EvbevioRemoteCommunication(_interop, Lcid(args, 1));
                     var send = new Button { Content = "Send" };
                     send.Click += (s, e) => Console.WriteLine("IsReady " + remote.IsReady + ", Send " + remote.Send("0", "1", "data"));
-                    Content = send;
+                    // 008's window of product lines and their online experts; it reads the login of Open.
+                    var experts = new Button { Content = "Experts" };
+                    experts.Click += (s, e) => Console.WriteLine("QueryExpertWindow " + new GarreRia.Core.Window.QueryExpertWindow().ShowDialog());
+                    Content = new StackPanel { Children = { send, experts } };
                     Loaded += (s, e) => Console.WriteLine("Open " + remote.Open());
                     Closing += (s, e) => Console.WriteLine("Close " + remote.Close());
                     break;

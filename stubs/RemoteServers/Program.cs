@@ -3,7 +3,9 @@
 // lists (GET .../product-line/list, .../expert/list) and the message and debug-room WebSocket
 // servers (/herald, /drs). Binds to 127.0.0.1 only.
 // Usage: mono RemoteServers.exe <port> [--lines rows.json] [--experts rows.json]
-// (each file a JSON array of the list's rows; no lines or experts by default).
+// (each file a JSON array of the list's rows; no lines or experts by default). Each console line
+// "invite <technicianId> <expertId>" plays a technician's program that invites the expert, a user
+// registered on /herald, into a debug room and answers there (Server.Invite).
 using System;
 using System.IO;
 using System.Threading;
@@ -39,6 +41,19 @@ namespace RemoteServers
             var server = new Server(port, lines, experts);
             server.Start();
             Console.WriteLine("RemoteServers on http://127.0.0.1:{0} (ws /herald, /drs)", port);
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 3 && words[0] == "invite")
+                {
+                    Console.WriteLine(server.Invite(words[1], words[2]) ? "invited " + words[2] : words[2] + " is not on /herald");
+                }
+                else if (words.Length > 0)
+                {
+                    Console.WriteLine("usage: invite <technicianId> <expertId>");
+                }
+            }
             Thread.Sleep(Timeout.Infinite);
         }
     }

@@ -1,9 +1,12 @@
 // Stand-in for the login service, the product-line/expert lists and the /herald and /drs
-// WebSocket servers of the remote-debug plug-in (see Program.cs). Each WebSocket request is
-// answered with its own id and type and content code "0", msg "ok"; "message" frames are relayed
-// to the registered users in their "to"; a second "regist" of a user on /herald pushes
-// {"type":"kick","to":[uid]} to that user's older connection, as 008's kick handler on that
-// socket expects when the same account logs in elsewhere (its msgHaveSameAccountLogin).
+// WebSocket servers of the remote-debug plug-in (see Program.cs), and for the technician's
+// program at the drive, which invites 008's user (the remote expert) into a debug room (Invite).
+// Each WebSocket request is answered with its own id and type and content code "0", msg "ok";
+// "message" frames are relayed to the registered users in their "to"; a second "regist" of a user
+// on /herald pushes {"type":"kick","to":[uid]} to that user's older connection, as 008's kick
+// handler on that socket expects when the same account logs in elsewhere (its
+// msgHaveSameAccountLogin). Joining and leaving a room pushes a "notification" to its other
+// members.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,6 +22,12 @@ namespace RemoteServers
 {
     public class Server
     {
+        /// <summary>
+        /// The address of the hardware box the technician's program drives; the box is played
+        /// here, so it is this machine.
+        /// </summary>
+        private const string BoxAddress = "127.0.0.1";
+
         private readonly HttpServer _http;
         private readonly JArray _lines;
         private readonly JArray _experts;
@@ -27,6 +36,7 @@ namespace RemoteServers
         private readonly Dictionary<string, string> _presence = new Dictionary<string, string>();
         private readonly Dictionary<string, string> _platform = new Dictionary<string, string>();
         private readonly Dictionary<string, List<JObject>> _rooms = new Dictionary<string, List<JObject>>();
+        private readonly Dictionary<string, string> _technicians = new Dictionary<string, string>();
 
         public Server(int port, JArray lines, JArray experts)
         {
@@ -47,6 +57,41 @@ namespace RemoteServers
         public void Stop()
         {
             _http.Stop();
+        }
+
+        /// <summary>
+        /// Plays technician <paramref name="technician"/>: creates a debug room (id, name,
+        /// password), joins it, and sends <paramref name="expert"/> on /herald a
+        /// remote_debug_invite message shaped as 008's InviteExpertRequestInfo. False when the
+        /// expert is not registered on /herald.
+        /// </summary>
+        public bool Invite(string technician, string expert)
+        {
+            lock (_lock)
+            {
+                if (!_users.TryGetValue("/herald " + expert, out var target))
+                {
+                    return false;
+                }
+
+                var roomId = Guid.NewGuid().ToString("N");
+                _technicians[technician] = roomId;
+                _presence[technician] = "busy";
+                Join(roomId, technician, "onSitePersonnel");
+                var room = new JObject
+                {
+                    ["room_id"] = roomId,
+                    ["room_name"] = technician + " debug room",
+                    ["room_pwd"] = new Random().Next(100000, 1000000).ToString()
+                };
+                var none = new JObject { ["room_id"] = "", ["room_name"] = "", ["room_pwd"] = "" };
+                var data = new JObject { ["name"] = technician, ["room"] = room, ["webrtc_room"] = none };
+                var invite = Frame("message", Guid.NewGuid().ToString(), expert,
+                    new JObject { ["topic"] = "remote_debug_invite", ["data"] = data });
+                invite["from"] = technician;
+                target.SendText(invite.ToString(Formatting.None));
+                return true;
+            }
         }
 
         private void OnPost(object sender, HttpRequestEventArgs e)
@@ -83,7 +128,7 @@ namespace RemoteServers
             IEnumerable<JToken> rows;
             if (path.EndsWith("/product-line/list"))
             {
-                rows = _lines;
+                rows = _lines.Children();
             }
             else if (path.EndsWith("/expert/list"))
             {
@@ -142,6 +187,10 @@ namespace RemoteServers
                             {
                                 target.SendText(text);
                             }
+                            else if (_technicians.ContainsKey(uid))
+                            {
+                                Answer(endpoint, uid, frame);
+                            }
                         }
                         return;
                     case "regist":
@@ -165,39 +214,14 @@ namespace RemoteServers
                         }));
                         break;
                     case "join_room":
-                        var joined = Room((string)content["room_id"]);
-                        if (joined.All(m => (string)m["user_id"] != from))
-                        {
-                            joined.Add(new JObject
-                            {
-                                ["user_id"] = from,
-                                ["role"] = content["role"],
-                                ["creator"] = joined.Count == 0
-                            });
-                        }
+                        Join((string)content["room_id"], from, content["role"]);
                         data = new JObject();
                         break;
                     case "room_members":
-                        data = new JObject
-                        {
-                            ["users"] = new JArray(Room((string)content["room_id"]).Select(m => new JObject
-                            {
-                                ["user_name"] = m["user_id"],
-                                ["user_id"] = m["user_id"],
-                                ["role"] = m["role"],
-                                ["creator"] = m["creator"],
-                                ["status"] = Presence((string)m["user_id"]),
-                                ["platform"] = _platform.TryGetValue((string)m["user_id"], out var p) ? p : "pc"
-                            }))
-                        };
+                        data = new JObject { ["users"] = new JArray(Room((string)content["room_id"]).Select(Member)) };
                         break;
                     case "leave_room":
-                        var roomId = (string)content["room_id"] ?? "";
-                        Room(roomId).RemoveAll(m => (string)m["user_id"] == from);
-                        if (_rooms[roomId].Count == 0)
-                        {
-                            _rooms.Remove(roomId);
-                        }
+                        Leave((string)content["room_id"] ?? "", from);
                         data = new JObject();
                         break;
                 }
@@ -224,6 +248,130 @@ namespace RemoteServers
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Answers a message to a technician played here as the technician's program does: an
+        /// assistance request with accept, then ready (AssistanceExpertDataInfo);
+        /// assistance_inolink_info with a reply of its id carrying the box's address
+        /// (AssistInolinkResponseInfo); each command with the box's answer, a command back to the
+        /// sender with the same data (InteractiveCommandDataInfo). A break ends its part.
+        /// </summary>
+        private void Answer(Endpoint sender, string technician, JObject frame)
+        {
+            var expert = (string)frame["from"];
+            var content = frame["content"] as JObject ?? new JObject();
+            var data = content["data"] as JObject ?? new JObject();
+            var topic = (string)content["topic"];
+            var status = (string)data["status"];
+            Console.WriteLine("{0}: {1} {2} from {3}", technician, topic, status, expert);
+            var replies = new List<JObject>();
+            if (topic == "assistance" && status == "request")
+            {
+                foreach (var answer in new[] { "accept", "ready" })
+                {
+                    var assistance = new JObject { ["name"] = technician, ["status"] = answer, ["desc"] = "" };
+                    var reply = Frame("message", Guid.NewGuid().ToString(), expert, new JObject { ["topic"] = "assistance", ["data"] = assistance });
+                    reply["platform"] = "pc";
+                    replies.Add(reply);
+                }
+            }
+            else if (topic == "assistance" && status == "break")
+            {
+                Leave(_technicians[technician], technician);
+            }
+            else if (topic == "assistance_inolink_info")
+            {
+                var box = new JObject { ["ip"] = BoxAddress };
+                replies.Add(Frame("message", (string)frame["id"], expert, new JObject { ["code"] = 0, ["msg"] = "ok", ["data"] = box }));
+            }
+            else if (topic == "command")
+            {
+                replies.Add(Frame("message", Guid.NewGuid().ToString(), expert, new JObject { ["topic"] = "command", ["data"] = data }));
+            }
+
+            foreach (var reply in replies)
+            {
+                reply["from"] = technician;
+                sender.SendText(reply.ToString(Formatting.None));
+            }
+        }
+
+        /// <summary>
+        /// Adds a member to a room once, the first as its creator, and tells the others.
+        /// </summary>
+        private void Join(string roomId, string uid, JToken role)
+        {
+            var members = Room(roomId);
+            if (members.All(m => (string)m["user_id"] != uid))
+            {
+                var member = new JObject { ["user_id"] = uid, ["role"] = role, ["creator"] = members.Count == 0 };
+                Notify(roomId, "join_room", member);
+                members.Add(member);
+            }
+        }
+
+        /// <summary>
+        /// Takes a member out of a room and tells the others; the last one out closes the room. A
+        /// technician played here ends its part when it leaves.
+        /// </summary>
+        private void Leave(string roomId, string uid)
+        {
+            var members = Room(roomId);
+            var member = members.FirstOrDefault(m => (string)m["user_id"] == uid);
+            members.Remove(member);
+            if (_technicians.Remove(uid))
+            {
+                _presence.Remove(uid);
+            }
+            if (members.Count == 0)
+            {
+                _rooms.Remove(roomId);
+            }
+            else if (member != null)
+            {
+                Notify(roomId, "leave_room", member);
+            }
+        }
+
+        /// <summary>
+        /// Pushes a join_room or leave_room notification about a member, shaped as 008's
+        /// DebugRoomNotificationInfo, to the room's members on /drs; a technician played here
+        /// leaves when another member leaves.
+        /// </summary>
+        private void Notify(string roomId, string topic, JObject member)
+        {
+            foreach (var other in Room(roomId).ToList())
+            {
+                var uid = (string)other["user_id"];
+                if (_users.TryGetValue("/drs " + uid, out var target))
+                {
+                    var data = new JObject { ["users"] = new JArray(Member(member)) };
+                    var notification = Frame("notification", Guid.NewGuid().ToString(), uid, new JObject { ["topic"] = topic, ["data"] = data });
+                    target.SendText(notification.ToString(Formatting.None));
+                }
+                else if (topic == "leave_room" && _technicians.ContainsKey(uid))
+                {
+                    Leave(roomId, uid);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A member as room_members and the notifications list it.
+        /// </summary>
+        private JObject Member(JObject member)
+        {
+            var uid = (string)member["user_id"];
+            return new JObject
+            {
+                ["user_name"] = uid,
+                ["user_id"] = uid,
+                ["role"] = member["role"],
+                ["creator"] = member["creator"],
+                ["status"] = Presence(uid),
+                ["platform"] = _platform.TryGetValue(uid, out var p) ? p : "pc"
+            };
         }
 
         private string Presence(string uid)
