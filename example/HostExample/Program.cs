@@ -99,7 +99,8 @@ namespace HostExample
 
         private void ShowPage(string[] args)
         {
-            var page = new JalnoNia.MainControl(new DriveStub.Drive(), Guid.NewGuid().ToString(), args[1], uint.Parse(args[2]), uint.Parse(args[3]), Lcid(args, 4));
+            var drive = new DriveStub.Drive(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "variables.txt"));
+            var page = new JalnoNia.MainControl(drive, Guid.NewGuid().ToString(), args[1], uint.Parse(args[2]), uint.Parse(args[3]), Lcid(args, 4));
             Content = page;
             page.StartRefreshVariableValue();
             Closing += (s, e) =>
