@@ -167,7 +167,10 @@ namespace DriverInstallationWizard.ViewModel.SpeedMode
             }
 
             SettingVars.Clear();
-            _varInfo.CurentVal = this.SelectMode.ItemVal;
+            if (this.SelectMode != null)
+            {
+                _varInfo.CurentVal = this.SelectMode.ItemVal;
+            }
             SettingVars.Add(_varInfo);
 
 
