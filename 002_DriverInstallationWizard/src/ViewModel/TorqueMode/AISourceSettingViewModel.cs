@@ -31,9 +31,8 @@ namespace DriverInstallationWizard.ViewModel.TorqueMode
             if(basePage != null)
             {
                 _varInfoH0381 = basePage.GetVarInfo(iSpecifyAddr);
-                // The cast to int drops any fraction of the stored value before it becomes a
-                // double again.
-                H0381Setting = (int)basePage.ValueOfSettingVar(iSpecifyAddr);
+                // The stored value is kept with its fraction.
+                H0381Setting = basePage.ValueOfSettingVar(iSpecifyAddr);
             }
 
             SpecifyAddr = iSpecifyAddr;
