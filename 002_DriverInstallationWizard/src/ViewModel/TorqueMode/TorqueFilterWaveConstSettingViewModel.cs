@@ -18,8 +18,8 @@ namespace DriverInstallationWizard.ViewModel.TorqueMode
                 
                 // Without a base page, both variable infos remain default new instances.
                 _varInfoTorqueH0705 = basePage.GetVarInfo(TorqueH0705);
-                // The int cast drops any fraction, so a stored 2.7 shows as 2.
-                TorqueH0705Setting = (int)(basePage.ValueOfSettingVar(TorqueH0705));
+                // Any fraction is kept, so a stored 2.7 shows as 2.7.
+                TorqueH0705Setting = basePage.ValueOfSettingVar(TorqueH0705);
 
                 _varInfoTorqueH0900 = basePage.GetVarInfo(TorqueH0900);
 
