@@ -118,13 +118,16 @@ namespace DriverInstallationWizard.ViewModel.TorqueMode
 
         /// <summary>
         /// Replaces SettingVars with just the mode variable, carrying the current selection's
-        /// value. Always returns true.
+        /// value, or leaves it empty when no mode is selected. Always returns true.
         /// </summary>
         public override bool IsValid()
         {
             SettingVars.Clear();
-            this._varInfo.CurentVal = this.SelectMode.ItemVal;
-            SettingVars.Add(_varInfo);
+            if (this.SelectMode != null)
+            {
+                this._varInfo.CurentVal = this.SelectMode.ItemVal;
+                SettingVars.Add(_varInfo);
+            }
             return true;
 
         }
