@@ -28,7 +28,7 @@ namespace ObvaTo.Core.Communication.Data
         {
             AppId = "<APP_ID>";
             Method = method1;
-            Timestamp = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+            Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
         }
     }
 }
