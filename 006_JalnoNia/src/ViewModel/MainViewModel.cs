@@ -128,7 +128,7 @@ namespace JalnoNia.ViewModel
             if (this._interop != null)
             {
                 // VariableInfo is a struct, so var is never null here, but var.Items may be null
-                // when the host leaves it unset, and the loop below would then throw.
+                // when the host leaves it unset, and the loop below then adds no items.
                 VariableInfo var = this._interop.GetVarInfo(address);
                 variable.Name = var.Name;
                 variable.MinVal = var.MinVal;
@@ -140,7 +140,7 @@ namespace JalnoNia.ViewModel
                 variable.UnitName = var.UnitName;
                 variable.Precision = var.Precision;
                 variable.Items = new System.Collections.ObjectModel.Collection<VariableItem_Iner>();
-                for (var i = 0; i < var.Items.Length; i++)
+                for (var i = 0; var.Items != null && i < var.Items.Length; i++)
                 {
                     VariableItem_Iner item = new VariableItem_Iner();
                     item.ItemName = var.Items[i].ItemName;
