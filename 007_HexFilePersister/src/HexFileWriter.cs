@@ -63,6 +63,7 @@ namespace HexFilePersister
                 return;
             }
 
+            _mapRelatedAddressCollection.Clear();
             try
             {
                 #region 打开文件

@@ -80,5 +80,38 @@ namespace Tests.HexFilePersister
             Follow(b, codeIndex + 5, "0A-12".Select(c => (byte)c).Concat(new byte[] { 0x0C, 0x0A }).ToArray());
             Assert.Equal(Check.Concat(Check), Bytes(b, b.Length - 4, 4));
         }
+
+        private static byte[] Save(HexFileWriter writer, DeviceModel model)
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                writer.Save(path, model);
+                return File.ReadAllBytes(path);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void SaveAgainWithTheSameWriterWritesWhatAFreshWriterWrites()
+        {
+            var first = new DeviceModel { DeviceType = "SV1", Version = "1.0.0.0" };
+            foreach (string id in new[] { "0A", "0B", "0C" })
+            {
+                var group = new FunctionCodeGroup(id) { Name = "Group " + id };
+                group.AddFunctionCode(new FunctionCode(id + "-01") { Name = "Code" });
+                first.AddFunctionCodeGroup(group);
+            }
+            var second = new DeviceModel { DeviceType = "SV2", Version = "2.0.0.0" };
+            second.AddFunctionCodeGroup(new FunctionCodeGroup("0D") { Name = "Other" });
+
+            var writer = new HexFileWriter();
+            Save(writer, first);
+
+            Assert.Equal(Save(new HexFileWriter(), second), Save(writer, second));
+        }
     }
 }
