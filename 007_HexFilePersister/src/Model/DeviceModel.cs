@@ -282,10 +282,11 @@ namespace HexFilePersister.Model
                 // Clears first, so a null value leaves the model with no groups. Each group is
                 // copied by FunctionCodeGroup.Clone, which is shallow, so the copies still share
                 // their FunctionCode lists with the source groups.
+                var source = value != null ? value.ToList() : null;
                 _functionCodeGroupCollection.Clear();
-                if (value != null)
+                if (source != null)
                 {
-                    foreach (FunctionCodeGroup functionCodeGroup in value)
+                    foreach (FunctionCodeGroup functionCodeGroup in source)
                     {
                         // A null group in the source list throws NullReferenceException here,
                         // after the old contents are already gone.
