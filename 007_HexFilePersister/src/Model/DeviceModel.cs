@@ -279,9 +279,8 @@ namespace HexFilePersister.Model
             get { return _functionCodeGroupCollection; }
             set
             {
-                // Clears first, so a null value leaves the model with no groups. Each group is
-                // copied by FunctionCodeGroup.Clone, which is shallow, so the copies still share
-                // their FunctionCode lists with the source groups.
+                // A null value leaves the model with no groups. Each group is copied by
+                // FunctionCodeGroup.Clone, which gives each copy its own FunctionCode list.
                 var source = value != null ? value.ToList() : null;
                 _functionCodeGroupCollection.Clear();
                 if (source != null)

@@ -83,10 +83,11 @@ namespace HexFilePersister.Model
             {
                 if (_functionCodeCollection != null)
                 {
+                    var source = value != null ? value.ToList() : null;
                     _functionCodeCollection.Clear();
-                    if (value != null)
+                    if (source != null)
                     {
-                        foreach (FunctionCode functionCode in value)
+                        foreach (FunctionCode functionCode in source)
                         {
                             // A null element in the source list throws NullReferenceException
                             // here, after the list has already been cleared, leaving the group
@@ -189,9 +190,14 @@ namespace HexFilePersister.Model
         /// <returns></returns>
         public object Clone()
         {
-            // MemberwiseClone is shallow: the clone shares the same FunctionCode list, so adding
-            // or removing codes in the clone changes the original too.
-            var clone = MemberwiseClone() as FunctionCodeGroup;
+            // The clone gets its own FunctionCode list, filled with copies of the codes by the
+            // FunctionCodeCollection setter, so adding or removing codes does not touch the original.
+            var clone = new FunctionCodeGroup(_id)
+            {
+                Comment = _comment,
+                Name = _name,
+                FunctionCodeCollection = _functionCodeCollection
+            };
             return clone;
         }
 
