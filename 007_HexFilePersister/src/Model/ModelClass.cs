@@ -141,10 +141,11 @@ namespace HexFilePersister.Model
             // do not reach this collection.
             set
             {
+                List<ItemModelData> source = value != null ? value.ToList() : null;
                 _collection.Clear();
-                if (value != null)
+                if (source != null)
                 {
-                    foreach (ItemModelData item in value)
+                    foreach (ItemModelData item in source)
                     {
                         if (item == null)
                         {
@@ -336,10 +337,11 @@ namespace HexFilePersister.Model
             {
                 if (_collection != null)
                 {
+                    List<FaultInfo> source = value != null ? value.ToList() : null;
                     _collection.Clear();
-                    if (value != null)
+                    if (source != null)
                     {
-                        foreach (FaultInfo faultInfo in value)
+                        foreach (FaultInfo faultInfo in source)
                         {
                             // A null entry in value throws here, because Clone is called on it
                             // directly.
@@ -847,10 +849,11 @@ namespace HexFilePersister.Model
             // the list empty, and a null entry throws when Clone is called on it.
             set
             {
+                List<FunctionCodeGroup> source = value != null ? value.ToList() : null;
                 _functionCodeGroupCollection.Clear();
-                if (value != null)
+                if (source != null)
                 {
-                    foreach (FunctionCodeGroup item in value)
+                    foreach (FunctionCodeGroup item in source)
                     {
                         FunctionCodeGroup functionCodeGroup = item.Clone() as FunctionCodeGroup;
                         _functionCodeGroupCollection.Add(functionCodeGroup);
