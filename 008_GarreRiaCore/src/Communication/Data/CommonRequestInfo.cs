@@ -21,7 +21,7 @@ namespace GarreRia.Core.Communication.Data
             Method = method1;
             // Fixed once when the object is built, in local time. The login signature includes it,
             // so it must not change afterwards.
-            Timestamp = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+            Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         /// <summary>
