@@ -82,6 +82,9 @@ namespace GarreRia.Core.Communication
                     _packetManager.StopPackageThread();
                 }
 
+                _connectState = false;
+                StopHeartTimer();
+
                 // Handlers come off before Close, so closing does not call back into OnClose on
                 // this object.
                 if (_webSocket != null)
