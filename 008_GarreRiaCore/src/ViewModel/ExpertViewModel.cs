@@ -14,11 +14,11 @@ namespace GarreRia.Core.ViewModel
         private string _productLineName;
 
         /// <summary>
-        /// The property is write-only, so a binding can never read it back, although it still
-        /// raises a change notification.
+        /// The property can be read by a binding and raises a change notification.
         /// </summary>
         public string ProductLineName
         {
+            get { return _productLineName; }
             set
             {
                 // Assigning the same value again raises no notification.
