@@ -441,9 +441,11 @@ namespace GarreRia.Core.ViewModel
                     return;
                 }
 
-                // The order is: mark out of room, report "online" presence to the message server,
-                // detach room-debug handlers, then drop the room-debug connection.
+                // The order is: mark out of room and clear the room info and members, report
+                // "online" presence to the message server, detach room-debug handlers, then drop
+                // the room-debug connection.
                 BInRoom = false;
+                ClearRoomInfo();
                 if (WSCommunication.Instance != null)
                 {
                     LoginDataInfo loginInfo = WSCommunication.Instance.LoginInfo;
@@ -470,9 +472,8 @@ namespace GarreRia.Core.ViewModel
             LoginDataInfo loginInfo = WSCommunication.Instance.LoginInfo;
             if (loginInfo != null)
             {
-                // "hh" is the 12-hour clock with no AM/PM marker, so 15:04:05 is logged as
-                // 03:04:05. A line reads "yyyy-MM-dd hh:mm:ss [user] info".
-                string date = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+                // A line reads "yyyy-MM-dd HH:mm:ss [user] info", on the 24-hour clock.
+                string date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 date += " [";
                 date += loginInfo.UserName;
                 date += "] ";
@@ -581,7 +582,7 @@ namespace GarreRia.Core.ViewModel
             // One log line is written per user listed in the notification.
             foreach (var item in responseInfo.Content.Data.Users)
             {
-                string date = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+                string date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 date += " [";
                 date += item.UserName;
                 date += "] ";
