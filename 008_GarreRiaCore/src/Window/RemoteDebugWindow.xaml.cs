@@ -106,6 +106,7 @@ namespace GarreRia.Core.Window
             // The close goes ahead only when the interop exists and its OnClose returns true;
             // otherwise it is cancelled.
             e.Cancel = !b;
+            _closingFlag = b;
 
         }
         #endregion
