@@ -95,15 +95,16 @@ namespace BraneVan.ViewModel
 
         /// <summary>
         /// Host-driven change: sets the tick and keeps the selection record in step without asking
-        /// the interop to approve. Leaves are found by searching the groups.
+        /// the interop to approve. Leaves are found at the top level or by searching the groups.
         /// </summary>
         public void UpdateItemState(int channelIndex, bool state)
         {
             foreach (var item in Collection)
             {
-                if (!(item is LeafItemViewModel))
+                var leaf = item as LeafItemViewModel;
+                if (leaf == null || leaf.ChannelIndex == channelIndex)
                 {
-                    var result = ((GroupItemViewModel)item).FindItemViewModel(channelIndex);
+                    var result = leaf ?? ((GroupItemViewModel)item).FindItemViewModel(channelIndex);
                     if (result != null)
                     {
                         result.State = state;
@@ -130,9 +131,10 @@ namespace BraneVan.ViewModel
         {
             foreach (var item in Collection)
             {
-                if (!(item is LeafItemViewModel))
+                var leaf = item as LeafItemViewModel;
+                if (leaf == null || leaf.ChannelIndex == channelIndex)
                 {
-                    var result = ((GroupItemViewModel)item).FindItemViewModel(channelIndex);
+                    var result = leaf ?? ((GroupItemViewModel)item).FindItemViewModel(channelIndex);
                     if (result != null)
                     {
                         result.Color = color;
