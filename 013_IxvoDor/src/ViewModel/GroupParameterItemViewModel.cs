@@ -95,16 +95,26 @@ namespace IxvoDor.ViewModel
 
         #region Public Methods
         /// <summary>
-        /// Searches nested groups too, but removes only from this group's own Collection. A leaf
-        /// found deeper stays in its sub-group. The parent view model is told only when a leaf was
-        /// found.
+        /// Searches nested groups too, and removes the leaf from whichever group holds it. The
+        /// parent view model is told only when a leaf was found.
         /// </summary>
         public void Remove(string channelIndex)
         {
             LeafParameterItemViewModel l = FindItemViewModel(channelIndex);
             if(l != null)
             {
-                Collection.Remove(l);
+                if (!Collection.Remove(l))
+                {
+                    foreach (ParameterItemViewModel p in Collection)
+                    {
+                        GroupParameterItemViewModel group = p as GroupParameterItemViewModel;
+                        if (group != null && group.FindItemViewModel(channelIndex) == l)
+                        {
+                            group.Remove(channelIndex);
+                            break;
+                        }
+                    }
+                }
             }
 
             ControlParameterViewModel c = Parent as ControlParameterViewModel;
