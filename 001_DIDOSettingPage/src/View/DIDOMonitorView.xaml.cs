@@ -1,223 +1,314 @@
 using System;
-using System.Windows;
-using System.Windows.Threading;
-using InoFunctionDiagramControl.View;
 using System.ComponentModel;
-using DIDOSettingPage.UserControl;
+using System.Diagnostics.CodeAnalysis;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Threading;
+using DIDOSettingPage.UserControl;
+using InoFunctionDiagramControl.Interface;
 using InoFunctionDiagramControl.Utility;
+using InoFunctionDiagramControl.View;
+using System.Windows.Forms;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace DIDOSettingPage.View
 {
     /// <summary>
-    /// DIDOMonitorFor620FView.xaml 的交互逻辑
+    /// Interaction logic for DIDOMonitorView.xaml
     /// </summary>
-    public partial class DIDOMonitorFor620FView : UserControlDisposeBase, INotifyPropertyChanged
-    {     
-
-        private int DIStatusAddr = 2819;
-        private int DOStatusAddr = 2821;
-        private int SpeedCalcCountAddr = 2829;
-        private int AbsolutePosCalcCountAddr = 2823;
-        private int SpeedAnalogAddr = 848;
-        private int TorqueAnalogAddr = 849;
-
-        private readonly int ControlModeAddr = 2909;
-
-        private readonly int ForceModeAddr = 3345;
-        private readonly int ForceDIAddr = 3346;
-        private readonly int ForceDOAddr = 3347;
-
-        // 公共
-        private InoFunctionDiagramControl.Interface.VariableInfo_Iner _varInfoDiFunc;
-        private InoFunctionDiagramControl.Interface.VariableInfo_Iner _varInfoDoFunc;
-
+    public partial class DIDOMonitorView : UserControlDisposeBase, INotifyPropertyChanged
+    {
+        /// <summary>
+        /// Drive addresses polled by this page. Each one is registered with the parent
+        /// DidoManageControl in BindVar and read back on every timer tick.
+        /// </summary>
+        private int DIStatusAddr = 0xB03;
+        private int DOStatusAddr = 0xB05;
+        private int SpeedCalcCountAddr = 0xB0D;
+        private int AbsolutePosCalcCountAddr = 0xB07;
+        private int AI1VolageAddr = 0xB15;
+        private int AI2VolageAddr = 0xB16;
+        private int AO1VolageAddr = 0xB57;
+        private int AO2VolageAddr = 0xB58;
+        private int SpeedAnalogAddr = 0x0350;
+        private int TorqueAnalogAddr = 0x0351;
+        private int ServoRunModeAddr = 0xB5D;
+        private VariableInfo_Iner _varInfoDiFunc;
+        private VariableInfo_Iner _varInfoDoFunc;
         private DispatcherTimer _timer;
         private PageView _pageView;
-        private int _curentMode = 0;
+        private int _curentMode;
+        private int _iSpeedCountCalc;
+        private int _iAbsolutePosCalcCount;
+        private string _controlMode;
+        private double _aI1Voltage;
+        private double _aI2Voltage;
+        private double _aO1Voltage;
+        private double _aO2Voltage;
+        private double _aI1RevPerMin;
+        private double _aI2RevPerMin;
 
-        int _iSpeedCountCalc = 0;
-        int _iAbsolutePosCalcCount = 0;
-
-        public DIDOMonitorFor620FView()
+        public DIDOMonitorView()
         {
             InitializeComponent();
-
-            this.Loaded += OnLoad;
-            // Loaded and Unloaded can fire more than once as the page leaves and rejoins the tree.
-            // Each Loaded creates a fresh timer and binding, and each Unloaded releases them.
-            this.Unloaded += (sender, args) => { Stop(); };
+            Loaded += OnLoad;
+            // Each Loaded starts polling and each Unloaded stops it and removes the bindings.
+            Unloaded += (sender, args) => Stop();
         }
 
         private void OnLoad(object sender, RoutedEventArgs e)
         {
+            // The XAML bindings for voltages, speeds and control mode resolve against this
+            // control's own properties.
             DataContext = this;
-            // FindVisualParent needs the control to be in the visual tree, so this lookup happens
-            // in Loaded and not in the constructor. DataContext is this page so the ControlMode
-            // binding in the XAML resolves.
+            // The visual parent can only be found once the control sits in the tree. That is why
+            // the lookup happens on Loaded and not in the constructor.
             _pageView = Helper.FindVisualParent<PageView>(this);
-
-            if (null != _pageView)
+            if (_pageView != null)
             {
-                // 770 and 1024 are the first DI and DO function addresses. The variable info
-                // fetched for them is shared by all DI or all DO controls.
-                _varInfoDiFunc = _pageView.GetVariableInfo(770.ToString());
-                _varInfoDoFunc = _pageView.GetVariableInfo(1024.ToString());
+                // The DF_Dido_DI_Watch1 info is shared by all nine DI controls, and the Watch1 DO
+                // info by all five DO controls. Both stay null when no PageView parent is found.
+                _varInfoDiFunc = _pageView.GetVariableInfo(VariableAddress.DF_Dido_DI_Watch1.ToString());
+                _varInfoDoFunc = _pageView.GetVariableInfo(VariableAddress.DF_Dido_DO_Watch1.ToString());
             }
-
+            // InitUI must follow the lookups above, because SetMsg receives the variable info
+            // fetched there.
             InitUI();
             Start();
-
         }
-
         /// <summary>
-        /// 绑定变量
+        /// Keys are the decimal text of each int address (0xB03 becomes "2819"), the
+        /// VariableAddress constants included. UnBindVar must remove exactly the same
+        /// keys that are added here.
         /// </summary>
-        void BindVar()
+        private void BindVar()
         {
-            // Addresses are passed as strings because the manager keys its variables by name.
-            // Every address bound here is also removed in UnBindVar.
-            DidoManageControl didoManage = Helper.FindVisualParent<DidoManageControl>(this);
-            if (null != didoManage)
+            DidoManageControl p = Helper.FindVisualParent<DidoManageControl>(this);
+            if (p != null)
             {
-                didoManage.AddBindVar(ControlModeAddr.ToString());
-                didoManage.AddBindVar(DIStatusAddr.ToString());//DI1~DI16
-                didoManage.AddBindVar(DOStatusAddr.ToString());
-                didoManage.AddBindVar(SpeedCalcCountAddr.ToString());
-                didoManage.AddBindVar(AbsolutePosCalcCountAddr.ToString());
-                didoManage.AddBindVar(SpeedAnalogAddr.ToString());
-                didoManage.AddBindVar(TorqueAnalogAddr.ToString());
+                p.AddBindVar(ServoRunModeAddr.ToString());
+                p.AddBindVar(DIStatusAddr.ToString());
+                p.AddBindVar(DOStatusAddr.ToString());
+                p.AddBindVar(SpeedCalcCountAddr.ToString());
+                p.AddBindVar(AbsolutePosCalcCountAddr.ToString());
+                p.AddBindVar(AI1VolageAddr.ToString());
+                p.AddBindVar(AI2VolageAddr.ToString());
 
-                //DI
-                didoManage.AddBindVar(770.ToString());
-                didoManage.AddBindVar(772.ToString());
-                didoManage.AddBindVar(774.ToString());
-                didoManage.AddBindVar(776.ToString());
-                didoManage.AddBindVar(778.ToString());
-                didoManage.AddBindVar(780.ToString());
-                didoManage.AddBindVar(784.ToString());
-                didoManage.AddBindVar(786.ToString());
+                p.AddBindVar(SpeedAnalogAddr.ToString());
+                p.AddBindVar(TorqueAnalogAddr.ToString());
 
-                //DO
-                didoManage.AddBindVar(1024.ToString());
-                didoManage.AddBindVar(1026.ToString());
-                didoManage.AddBindVar(1028.ToString());
-                didoManage.AddBindVar(1030.ToString());
+                p.AddBindVar(AO1VolageAddr.ToString());
+                p.AddBindVar(AO2VolageAddr.ToString());
+
+                p.AddBindVar(VariableAddress.DF_Dido_DI_Watch1.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DI_Watch2.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DI_Watch3.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DI_Watch4.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DI_Watch5.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DI_Watch6.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DI_Watch7.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DI_Watch8.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DI_Watch9.ToString());
+
+                p.AddBindVar(VariableAddress.DF_Dido_DO_Watch1.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DO_Watch2.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DO_Watch3.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DO_Watch4.ToString());
+                p.AddBindVar(VariableAddress.DF_Dido_DO_Watch5.ToString());
             }
         }
-
-        void UnBindVar()
+        /// <summary>
+        /// Mirrors BindVar key for key, so that no address stays registered with the parent after
+        /// the page stops.
+        /// </summary>
+        private void UnBindVar()
         {
-            DidoManageControl didoManage = Helper.FindVisualParent<DidoManageControl>(this);
-            if (null != didoManage)
+            DidoManageControl p = Helper.FindVisualParent<DidoManageControl>(this);
+            if (p != null)
             {
-                didoManage.RemoveVar(ControlModeAddr.ToString());
-                didoManage.RemoveVar(DIStatusAddr.ToString());//DI1~DI16
-                didoManage.RemoveVar(DOStatusAddr.ToString());
-                didoManage.RemoveVar(SpeedCalcCountAddr.ToString());
-                didoManage.RemoveVar(AbsolutePosCalcCountAddr.ToString());
-                didoManage.RemoveVar(SpeedAnalogAddr.ToString());
-                didoManage.RemoveVar(TorqueAnalogAddr.ToString());
+                p.RemoveVar(ServoRunModeAddr.ToString());
+                p.RemoveVar(DIStatusAddr.ToString());
+                p.RemoveVar(DOStatusAddr.ToString());
+                p.RemoveVar(SpeedCalcCountAddr.ToString());
+                p.RemoveVar(AbsolutePosCalcCountAddr.ToString());
+                p.RemoveVar(AI1VolageAddr.ToString());
+                p.RemoveVar(AI2VolageAddr.ToString());
 
-                //DI
-                didoManage.RemoveVar(770.ToString());
-                didoManage.RemoveVar(772.ToString());
-                didoManage.RemoveVar(774.ToString());
-                didoManage.RemoveVar(776.ToString());
-                didoManage.RemoveVar(778.ToString());
-                didoManage.RemoveVar(780.ToString());
-                didoManage.RemoveVar(784.ToString());
-                didoManage.RemoveVar(786.ToString());
+                p.RemoveVar(SpeedAnalogAddr.ToString());
+                p.RemoveVar(TorqueAnalogAddr.ToString());
 
-                //DO
-                didoManage.RemoveVar(1024.ToString());
-                didoManage.RemoveVar(1026.ToString());
-                didoManage.RemoveVar(1028.ToString());
-                didoManage.RemoveVar(1030.ToString());
-                didoManage.RemoveVar(1032.ToString());                
+                p.RemoveVar(AO1VolageAddr.ToString());
+                p.RemoveVar(AO2VolageAddr.ToString());
+
+                p.RemoveVar(VariableAddress.DF_Dido_DI_Watch1.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DI_Watch2.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DI_Watch3.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DI_Watch4.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DI_Watch5.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DI_Watch6.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DI_Watch7.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DI_Watch8.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DI_Watch9.ToString());
+
+                p.RemoveVar(VariableAddress.DF_Dido_DO_Watch1.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DO_Watch2.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DO_Watch3.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DO_Watch4.ToString());
+                p.RemoveVar(VariableAddress.DF_Dido_DO_Watch5.ToString());
             }
         }
-
         public override void OnDestroyWindow()
         {
-            // The drive's force mode is cleared only here when the window closes. Unloaded calls
-            // Stop alone, which neither writes the drive nor touches the force registers.
-            if (null != _pageView)
+            if (_pageView != null)
             {
-                _pageView.WriteVal(ForceModeAddr, 0);
+                // Closing the window puts the drive back into Default IO mode, so no forcing mode
+                // outlasts the page.
+                _pageView.WriteVal((int)VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Default);
             }
             Stop();
         }
+      
 
-        void InitUI()
+        private void InitUI()
         {
-            this.controlDI1.SetName("DI1 9");//DI1 9
-            this.controlDI2.SetName("DI2 10"); //DI2 10
-            this.controlDI3.SetName("DI3 34");//DI3 34
-            this.controlDI4.SetName("DI4 8"); //DI4 8
-            this.controlDI5.SetName("DI5 33");//DI5 33
-            this.controlDI6.SetName("DI6 32");//DI6 32
-            this.controlDI8.SetName("DI8 30");//DI8 30
-            this.controlDI9.SetName("DI9 12");//DI9 12
-            // SetMsg hands over _varInfoDiFunc, so InitUI has to run after OnLoad has looked it
-            // up. If no PageView was found, every control gets null here.
-            this.controlDI1.SetMsg(770, DIStatusAddr, ForceDIAddr, _varInfoDiFunc);
-            this.controlDI2.SetMsg(772, DIStatusAddr, ForceDIAddr, _varInfoDiFunc);
-            this.controlDI3.SetMsg(774, DIStatusAddr, ForceDIAddr, _varInfoDiFunc);
-            this.controlDI4.SetMsg(776, DIStatusAddr, ForceDIAddr, _varInfoDiFunc);
-            this.controlDI5.SetMsg(778, DIStatusAddr, ForceDIAddr, _varInfoDiFunc);
-            this.controlDI6.SetMsg(780, DIStatusAddr, ForceDIAddr, _varInfoDiFunc);
-            this.controlDI8.SetMsg(784, DIStatusAddr, ForceDIAddr, _varInfoDiFunc);
-            this.controlDI9.SetMsg(786, DIStatusAddr, ForceDIAddr, _varInfoDiFunc);
-            this.controlDI1.Offset = 0;
-            this.controlDI2.Offset = 1;
-            this.controlDI3.Offset = 2;
-            this.controlDI4.Offset = 3;
-            this.controlDI5.Offset = 4;
-            this.controlDI6.Offset = 5;
-            // Each Offset is the DI number minus one, so DI8 is 7 and DI9 is 8. There is no DI7
-            // control, so offset 6 is unused and function address 782 is skipped.
-            this.controlDI8.Offset = 7;
-            this.controlDI9.Offset = 8;
-            // All inputs and outputs on this page are set as low-valid.
-            this.controlDI1.IsLowValid = true;
-            this.controlDI2.IsLowValid = true;
-            this.controlDI3.IsLowValid = true;
-            this.controlDI4.IsLowValid = true;
-            this.controlDI5.IsLowValid = true;
-            this.controlDI6.IsLowValid = true;
-            this.controlDI8.IsLowValid = true;
-            this.controlDI9.IsLowValid = true;
+            controlDI1.SetName("DI1 9");
+            controlDI2.SetName("DI2 10");
+            controlDI3.SetName("DI3 34");
+            controlDI4.SetName("DI4 8");
+            controlDI5.SetName("DI5 33");
+            controlDI6.SetName("DI6 32");
+            controlDI7.SetName("DI7 31");
+            controlDI8.SetName("DI8 30");
+            controlDI9.SetName("DI9 12");
+            
+            controlDI1.SetMsg((int)VariableAddress.DF_Dido_DI_Watch1, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+                _varInfoDiFunc);
+            controlDI2.SetMsg((int)VariableAddress.DF_Dido_DI_Watch2, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+                _varInfoDiFunc);
+            controlDI3.SetMsg((int)VariableAddress.DF_Dido_DI_Watch3, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+                _varInfoDiFunc);
+            controlDI4.SetMsg((int)VariableAddress.DF_Dido_DI_Watch4, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+                _varInfoDiFunc);
+            controlDI5.SetMsg((int)VariableAddress.DF_Dido_DI_Watch5, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+                _varInfoDiFunc);
+            controlDI6.SetMsg((int)VariableAddress.DF_Dido_DI_Watch6, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+                _varInfoDiFunc);
+            controlDI7.SetMsg((int)VariableAddress.DF_Dido_DI_Watch7, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+                _varInfoDiFunc);
+            controlDI8.SetMsg((int)VariableAddress.DF_Dido_DI_Watch8, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+                _varInfoDiFunc);
+            controlDI9.SetMsg((int)VariableAddress.DF_Dido_DI_Watch9, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+                _varInfoDiFunc);
 
-            this.controlDO1.SetName("7 DO1+", "6 DO1-");//7 DO1+  6 DO1-
-            this.controlDO2.SetName("5 DO2+", "4 DO2-");//5 DO2+ 4 DO2-
-            this.controlDO3.SetName("3 DO3+", "2 DO3-");//3 DO3+ 2 DO3-
-            this.controlDO1.Offset = 0;
-            this.controlDO2.Offset = 1;
-            this.controlDO3.Offset = 2;
-            this.controlDO1.IsLowValid = true;
-            this.controlDO2.IsLowValid = true;
-            this.controlDO3.IsLowValid = true;
-            this.controlDO1.SetMsg(1024, DOStatusAddr, ForceDOAddr, _varInfoDoFunc);
-            this.controlDO2.SetMsg(1026, DOStatusAddr, ForceDOAddr, _varInfoDoFunc);
-            this.controlDO3.SetMsg(1028, DOStatusAddr, ForceDOAddr, _varInfoDoFunc);
-
+            // Offsets 0–8 match the nine bits of the 0x1FF that StopForceIO writes to
+            // PP_Dido_Valid.
+            controlDI1.Offset = 0;
+            controlDI2.Offset = 1;
+            controlDI3.Offset = 2;
+            controlDI4.Offset = 3;
+            controlDI5.Offset = 4;
+            controlDI6.Offset = 5;
+            controlDI7.Offset = 6;
+            controlDI8.Offset = 7;
+            controlDI9.Offset = 8;
+            
+            controlDI1.IsLowValid = true;
+            controlDI2.IsLowValid = true;
+            controlDI3.IsLowValid = true;
+            controlDI4.IsLowValid = true;
+            controlDI5.IsLowValid = true;
+            controlDI6.IsLowValid = true;
+            controlDI7.IsLowValid = true;
+            controlDI8.IsLowValid = true;
+            controlDI9.IsLowValid = true;
+            
+            controlDO1.SetName("7 DO1+","6 DO1-");
+            controlDO2.SetName("5 DO2+","4 DO2-");
+            controlDO3.SetName("3 DO3+","2 DO3-");
+            controlDO4.SetName("1 DO4+","26 DO4-");
+            controlDO5.SetName("28 DO5+","27 DO5-");
+           
+            // DO offsets 0–4 give each of the five outputs its own position in DOStatusAddr.
+            controlDO1.Offset = 0;
+            controlDO2.Offset = 1;
+            controlDO3.Offset = 2;
+            controlDO4.Offset = 3;
+            controlDO5.Offset = 4;
+          
+            controlDO1.IsLowValid = true;
+            controlDO2.IsLowValid = true;
+            controlDO3.IsLowValid = true;
+            controlDO4.IsLowValid = true;
+            controlDO5.IsLowValid = true;
+            
+            controlDO1.SetMsg((int)VariableAddress.DF_Dido_DO_Watch1, DOStatusAddr, (int)VariableAddress.PP_Dido_InactiveMask,
+                _varInfoDoFunc);
+            controlDO2.SetMsg((int)VariableAddress.DF_Dido_DO_Watch2, DOStatusAddr, (int)VariableAddress.PP_Dido_InactiveMask,
+                _varInfoDoFunc);
+            controlDO3.SetMsg((int)VariableAddress.DF_Dido_DO_Watch3, DOStatusAddr, (int)VariableAddress.PP_Dido_InactiveMask,
+                _varInfoDoFunc);
+            controlDO4.SetMsg((int)VariableAddress.DF_Dido_DO_Watch4, DOStatusAddr, (int)VariableAddress.PP_Dido_InactiveMask,
+                _varInfoDoFunc);
+            controlDO5.SetMsg((int)VariableAddress.DF_Dido_DO_Watch5, DOStatusAddr, (int)VariableAddress.PP_Dido_InactiveMask,
+                _varInfoDoFunc);
         }
 
-        void UpdateControlModeUi()
+        private void UpdateControlModeUi()
         {
-            if (null != _pageView)
+            if (_pageView != null)
             {
-                // The cast truncates the value read. Only 1, 2 and 4 change the text, so any other
-                // value keeps the previous mode string on screen.
-                _curentMode = (int)_pageView.GetVarVal(ControlModeAddr);
-
+                // The drive value arrives as a double and is truncated to int before it is
+                // compared with the mode constants.
+                _curentMode = (int) _pageView.GetVarVal(ServoRunModeAddr);
+                // For a mode value not listed here, ControlMode keeps its previous text. Before
+                // the first known mode arrives, that text is null.
                 switch (_curentMode)
                 {
-                    case 1: ControlMode = (string)Application.Current.FindResource("TorqueMode"); break;
-                    case 2: ControlMode = (string)Application.Current.FindResource("SpeedMode"); break;
-                    case 4: ControlMode = (string)Application.Current.FindResource("PositionMode"); break;
-                }                
+                    case (int) WordByte_3000_3002.Mode_T:
+                        ControlMode = (string) System.Windows.Application.Current.FindResource("TorqueMode");
+                        break;
+                    case (int) WordByte_3000_3002.Mode_V:
+                        ControlMode = (string) System.Windows.Application.Current.FindResource("SpeedMode");
+                        break;
+                    case (int) WordByte_3000_3002.Mode_P:
+                        ControlMode = (string) System.Windows.Application.Current.FindResource("PositionMode");
+                        break;
+                }
+            }
+        }
+        private void UpdateAIAO()
+        {
+            if (_pageView != null)
+            {
+                AI1Voltage = _pageView.GetVarVal(AI1VolageAddr);
+                AI2Voltage = _pageView.GetVarVal(AI2VolageAddr);
+
+                AO1Voltage = _pageView.GetVarVal(AO1VolageAddr);
+                AO2Voltage = _pageView.GetVarVal(AO2VolageAddr);
+                
+                // _curentMode holds the value from the latest UpdateControlModeUi call. Any mode
+                // other than Mode_T, including an unknown one, uses the speed formula.
+                if (_curentMode == (int)WordByte_3000_3002.Mode_T)
+                {
+                    double torque = _pageView.GetVarVal(TorqueAnalogAddr);
+                    // Torque mode shows the analog input as a percentage: voltage ×
+                    // TorqueAnalogAddr value × 100 / 10. For example, 5 V with a register value of
+                    // 2 gives 5 × 2 × 100 / 10 = 100, shown with the "%" unit.
+                    AI1RevPerMin = (AI1Voltage * torque * (double)100) / 10;
+                    AI2RevPerMin = (AI2Voltage * torque * 100) / 10;
+                    AIUnit.Content = "%";
+                }
+                else
+                {
+
+                    double rpm = _pageView.GetVarVal(SpeedAnalogAddr);
+                    // Speed mode scales the voltage against the SpeedAnalogAddr value over 10 V.
+                    // For example, 5 V with 3000 gives 5 × 3000 / 10 = 1500 Rev/Min. At 10 V the
+                    // result equals the register value.
+                    AI1RevPerMin = AI1Voltage * rpm / 10;
+                    AI2RevPerMin = AI2Voltage * rpm / 10;
+                    AIUnit.Content = "Rev/Min";
+                }
             }
         }
 
@@ -247,29 +338,82 @@ namespace DIDOSettingPage.View
             }
         }
 
-        private string _controlMode;
         public string ControlMode
         {
-            get
-            {
-                return _controlMode;
-            }
+            get { return _controlMode; }
             set
             {
                 _controlMode = value;
                 OnPropertyChanged("ControlMode");
             }
         }
+        public double AI1Voltage
+        {
+            get { return _aI1Voltage; }
+            set
+            {
+                _aI1Voltage = value;
+                OnPropertyChanged("AI1Voltage");
+            }
+        }
+
+        public double AI2Voltage
+        {
+            get { return _aI2Voltage; }
+            set
+            {
+                _aI2Voltage = value;
+                OnPropertyChanged("AI2Voltage");
+            }
+        }
+        public double AO1Voltage
+        {
+            get { return _aO1Voltage; }
+            set
+            {
+                _aO1Voltage = value;
+                OnPropertyChanged("AO1Voltage");
+            }
+        }
+
+        public double AO2Voltage
+        {
+            get { return _aO2Voltage; }
+            set
+            {
+                _aO2Voltage = value;
+                OnPropertyChanged("AO2Voltage");
+            }
+        }
+
+        public double AI1RevPerMin
+        {
+            get { return _aI1RevPerMin; }
+            set
+            {
+                _aI1RevPerMin = value;
+                OnPropertyChanged("AI1RevPerMin");
+            }
+        }
+
+        public double AI2RevPerMin
+        {
+            get { return _aI2RevPerMin; }
+            set
+            {
+                _aI2RevPerMin = value;
+                OnPropertyChanged("AI2RevPerMin");
+            }
+        }
+
 
         public bool Start()
         {
-            // Bind Var
             BindVar();
-
-            _timer = new DispatcherTimer();
+            _timer = new System.Windows.Threading.DispatcherTimer();
             _timer.Tick += OnTimerTick;
-            // DispatcherTimer ticks on the UI thread, so the handler can set control text
-            // directly. The drive is polled every 500 ms.
+            // Polls every 500 ms. A DispatcherTimer ticks on the UI thread, so controls can be
+            // updated directly in the handler.
             _timer.Interval = new TimeSpan(0, 0, 0, 0, 500);
             _timer.Start();
             return true;
@@ -277,31 +421,36 @@ namespace DIDOSettingPage.View
 
         public void Stop()
         {
+            // Stop is called from both Unloaded and OnDestroyWindow. The null check on _timer
+            // covers a second call.
             UnBindVar();
-            if (null != _timer)
+            if (_timer != null)
             {
                 _timer.Stop();
-                // Clearing the field lets Stop run twice without error and makes Start build a new
-                // timer.
                 _timer = null;
             }
         }
 
-        void OnTimerTick(object sender, EventArgs e)
+        private void OnTimerTick(object sender, EventArgs e)
         {
-            // Any exception skips the rest of this tick only. The next tick tries again and the
-            // timer keeps running.
+            // Any exception during a tick is dropped. The timer keeps running and the next tick
+            // reads again.
             try
             {
-                if (null != _pageView)
+                if (_pageView != null)
                 {
+                    // This must run before UpdateAIAO, because UpdateAIAO picks the torque or
+                    // speed formula from the _curentMode value set here.
                     UpdateControlModeUi();
+                    UpdateAIAO();
+                    // The speed and position counts are shown as text in the read-only boxes,
+                    // straight from the drive value, with no scaling.
+                    double dVar = _pageView.GetVariableValue(SpeedCalcCountAddr.ToString());
+                    SpeedCalc.Text = dVar.ToString();
 
-                    double SpeedCountValue = _pageView.GetVariableValue(SpeedCalcCountAddr.ToString());
-                    SpeedCalc.Text = SpeedCountValue.ToString();
-
-                    // DI
-                    if (null != _varInfoDiFunc)
+                    // DI and DO status both refresh only when the DI watch info was found. The DO
+                    // info is not checked here.
+                    if (_varInfoDiFunc != null)
                     {
                         controlDI1.UpdtateStatus();
                         controlDI2.UpdtateStatus();
@@ -309,96 +458,102 @@ namespace DIDOSettingPage.View
                         controlDI4.UpdtateStatus();
                         controlDI5.UpdtateStatus();
                         controlDI6.UpdtateStatus();
+                        controlDI7.UpdtateStatus();
                         controlDI8.UpdtateStatus();
                         controlDI9.UpdtateStatus();
 
-                        // DO
                         controlDO1.UpdtateStatus();
                         controlDO2.UpdtateStatus();
                         controlDO3.UpdtateStatus();
+                        controlDO4.UpdtateStatus();
+                        controlDO5.UpdtateStatus();
                     }
-
-                    double AbsolutePosCalcCountValue = _pageView.GetVariableValue(AbsolutePosCalcCountAddr.ToString());
-                    FrequencyDivisionCalc.Text = AbsolutePosCalcCountValue.ToString();
+                    dVar = _pageView.GetVariableValue(AbsolutePosCalcCountAddr.ToString());
+                    FrequencyDivisionCalc.Text = dVar.ToString();
                 }
             }
             catch
-            { }
+            {
+            }
         }
 
-        #region INotifyPropertyChanged Members
+       
+
+        #region PropertyChangedEventHandler
 
         public event PropertyChangedEventHandler PropertyChanged;
+        /// <summary>
+        /// The handler is copied to a local first, so that a subscriber removed between the check
+        /// and the call cannot cause a null call.
+        /// </summary>
         protected void OnPropertyChanged(string propertyName)
         {
-            if (this.PropertyChanged != null)
-            {
-                this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-            }
+            var handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs(propertyName));
         }
 
         #endregion
-       
 
         private void ForceDI_Checked(object sender, RoutedEventArgs e)
         {
-            string strTip = (string)Application.Current.FindResource("DITip");
-            string strTitle = (string)Application.Current.FindResource("DITitle");
-            System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(strTip, strTitle, System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Exclamation);
-            if (result != System.Windows.Forms.DialogResult.OK)
+            // Input and output forcing share the same warning text and title resources.
+            if (MessageBox.Show((string)System.Windows.Application.Current.FindResource("DITip"),
+                (string)System.Windows.Application.Current.FindResource("DITitle"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) != System.Windows.Forms.DialogResult.OK)
             {
-                // Checking StopForce raises StopForce_Checked, which already runs StopForceIO. The
-                // explicit call below repeats the same writes and resets.
-                this.ForceDI.IsChecked = false;
-                this.StopForce.IsChecked = true;
+                // Checking StopForce raises StopForce_Checked, which already calls StopForceIO. So
+                // StopForceIO can run twice here, and every write it makes must give the same
+                // result on a repeat.
+                ForceDI.IsChecked = false;
+                StopForce.IsChecked = true;
                 StopForceIO();
                 return;
             }
-
-            if (null != _pageView)
+            if (_pageView != null)
             {
-                // Force mode 1 forces inputs and 2 forces outputs. Only one group of controls is
-                // enabled for forcing at a time.
-                _pageView.WriteVal(ForceModeAddr, 1);// 启用强制模式--输入强制
+                // The drive only enters input forcing after the operator confirms with OK. Cancel
+                // leaves the mode at Default.
+                _pageView.WriteVal((int)VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Input);
             }
-
+            // Only one group can be forced at a time. Enabling DI forcing turns off DO forcing.
             EnableForceDI(true);
             EnableForceDO(false);
         }
-
         private void ForceDO_Checked(object sender, RoutedEventArgs e)
         {
-            string strTip = (string)Application.Current.FindResource("DOTip");
-            string strTitle = (string)Application.Current.FindResource("DOTitle");
-            System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show(strTip, strTitle, System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Exclamation);
-            if (result != System.Windows.Forms.DialogResult.OK)
+          
+            if (MessageBox.Show((string)System.Windows.Application.Current.FindResource("DITip"),
+                (string)System.Windows.Application.Current.FindResource("DITitle"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) != System.Windows.Forms.DialogResult.OK)
             {
-                this.ForceDO.IsChecked = false;
-                this.StopForce.IsChecked = true;
+                ForceDO.IsChecked = false;
+                StopForce.IsChecked = true;
                 StopForceIO();
                 return;
             }
-
-            if (null != _pageView)
+             
+            if (_pageView != null)
             {
-                _pageView.WriteVal(ForceModeAddr, 2);// 启用强制模式--输出强制
+                // Output forcing is written only after the operator confirms, just as in
+                // ForceDI_Checked.
+                _pageView.WriteVal((int)VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Output);
             }
-
             EnableForceDI(false);
             EnableForceDO(true);
         }
 
         private void StopForceIO()
         {
-            if (null != _pageView)
+            if (_pageView != null)
             {
-                _pageView.WriteVal(ForceModeAddr, 0);// 禁用强制模式
-                // 511 sets bits 0 to 8, which covers every DI Offset used on this page (0–8). The
-                // force mode is switched off before these two registers are rewritten.
-                _pageView.WriteVal(ForceDIAddr, 511);// 信号强制使能寄存器
-                _pageView.WriteVal(ForceDOAddr, 0);// 信号强制输出寄存器
+                // Forcing mode is switched back to Default before the valid and mask words are
+                // rewritten.
+                _pageView.WriteVal((int)VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Default);
+                // 0x1FF sets the nine low bits, one per DI control (offsets 0–8). Together with an
+                // inactive mask of 0, this returns every input and output to the state it has when
+                // no forcing is applied.
+                _pageView.WriteVal((int)VariableAddress.PP_Dido_Valid, 0x1FF);
+                _pageView.WriteVal((int)VariableAddress.PP_Dido_InactiveMask, 0);
             }
-
             ResetDIToggle();
             ResetDOToggle();
             EnableForceDI(false);
@@ -410,7 +565,7 @@ namespace DIDOSettingPage.View
             StopForceIO();
         }
 
-        void ResetDIToggle()
+        private void ResetDIToggle()
         {
             controlDI1.RestToggle();
             controlDI2.RestToggle();
@@ -418,18 +573,21 @@ namespace DIDOSettingPage.View
             controlDI4.RestToggle();
             controlDI5.RestToggle();
             controlDI6.RestToggle();
+            controlDI7.RestToggle();
             controlDI8.RestToggle();
             controlDI9.RestToggle();
         }
 
-        void ResetDOToggle()
+        private void ResetDOToggle()
         {
             controlDO1.RestToggle();
             controlDO2.RestToggle();
             controlDO3.RestToggle();
+            controlDO4.RestToggle();
+            controlDO5.RestToggle();
         }
 
-        void EnableForceDI(bool bEnable)
+        private void EnableForceDI(bool bEnable)
         {
             controlDI1.IsEnableForce = bEnable;
             controlDI2.IsEnableForce = bEnable;
@@ -437,16 +595,18 @@ namespace DIDOSettingPage.View
             controlDI4.IsEnableForce = bEnable;
             controlDI5.IsEnableForce = bEnable;
             controlDI6.IsEnableForce = bEnable;
+            controlDI7.IsEnableForce = bEnable;
             controlDI8.IsEnableForce = bEnable;
             controlDI9.IsEnableForce = bEnable;
         }
 
-
-        void EnableForceDO(bool bEnable)
+        private void EnableForceDO(bool bEnable)
         {
             controlDO1.IsEnableForce = bEnable;
             controlDO2.IsEnableForce = bEnable;
             controlDO3.IsEnableForce = bEnable;
+            controlDO4.IsEnableForce = bEnable;
+            controlDO5.IsEnableForce = bEnable;
         }
-	}
+    }
 }

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 namespace DriverInstallationWizard.Pages.TorqueMode
 {
     /// <summary>
-    /// TorqueModeSourceBSettngV.xaml 的交互逻辑
+    /// TorqueModeSourceBSettng.xaml 的交互逻辑
     /// </summary>
     public partial class TorqueModeSourceBSettng
     {

@@ -3,14 +3,14 @@ using System.Windows.Controls;
 namespace DriverInstallationWizard.Pages.PisitonMode
 {
     /// <summary>
-    /// MultiFragmentDetailSettingV.xaml 的交互逻辑
+    /// BallScrewSetting.xaml 的交互逻辑
     /// </summary>
-    public partial class MultiFragmentDetailSetting
+    public partial class BallScrewSetting
     {
         /// <summary>
         /// Code-behind only loads the XAML; no page logic lives here.
         /// </summary>
-        public MultiFragmentDetailSetting()
+        public BallScrewSetting()
         {
             InitializeComponent();
         }

@@ -1,16 +1,16 @@
 using System.Windows.Controls;
 
-namespace DriverInstallationWizard.Pages.TorqueMode
+namespace DriverInstallationWizard.Pages.PisitonMode
 {
     /// <summary>
-    /// TorqueFilterWaveConstSettingV.xaml 的交互逻辑
+    /// GearRadioDirectSettting.xaml 的交互逻辑
     /// </summary>
-    public partial class TorqueFilterWaveConstSetting
+    public partial class GearRadioDirectSettting
     {
         /// <summary>
         /// Code-behind only loads the XAML; no page logic lives here.
         /// </summary>
-        public TorqueFilterWaveConstSetting()
+        public GearRadioDirectSettting()
         {
             InitializeComponent();
         }

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 namespace DriverInstallationWizard.Pages.PisitonMode
 {
     /// <summary>
-    /// BandCarrierGearRatioConvertV.xaml 的交互逻辑
+    /// BandCarrierGearRatioConvert.xaml 的交互逻辑
     /// </summary>
     public partial class BandCarrierGearRatioConvert
     {

@@ -1,16 +1,16 @@
 using System.Windows.Controls;
 
-namespace DriverInstallationWizard.Pages.PisitonMode
+namespace DriverInstallationWizard.Pages.TorqueMode
 {
     /// <summary>
-    /// BallScrewSettingV.xaml 的交互逻辑
+    /// TorqueFilterWaveConstSetting.xaml 的交互逻辑
     /// </summary>
-    public partial class BallScrewSetting
+    public partial class TorqueFilterWaveConstSetting
     {
         /// <summary>
         /// Code-behind only loads the XAML; no page logic lives here.
         /// </summary>
-        public BallScrewSetting()
+        public TorqueFilterWaveConstSetting()
         {
             InitializeComponent();
         }

@@ -3,14 +3,14 @@ using System.Windows.Controls;
 namespace DriverInstallationWizard.Pages.PisitonMode
 {
     /// <summary>
-    /// GearRadioDirectSetttingV.xaml 的交互逻辑
+    /// MultiFragmentDetailSetting.xaml 的交互逻辑
     /// </summary>
-    public partial class GearRadioDirectSettting
+    public partial class MultiFragmentDetailSetting
     {
         /// <summary>
         /// Code-behind only loads the XAML; no page logic lives here.
         /// </summary>
-        public GearRadioDirectSettting()
+        public MultiFragmentDetailSetting()
         {
             InitializeComponent();
         }
