@@ -56,7 +56,7 @@ namespace DIDOSettingPage.UserControl
                     flag = status;
                 }
                 valForce_int = SetBitVal(Offset, valForce_int, flag);
-                pageView.WriteVal(ForceAddr, (double)valForce_int);             
+                pageView.WriteVal(ForceAddr, valForce_int);             
             }
         }
     }

@@ -163,7 +163,7 @@ namespace DIDOSettingPage.View
             {
                 // Closing the window puts the drive back into Default IO mode, so no forcing mode
                 // outlasts the page.
-                _pageView.WriteVal((int)VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Default);
+                _pageView.WriteVal(VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Default);
             }
             Stop();
         }
@@ -181,23 +181,23 @@ namespace DIDOSettingPage.View
             controlDI8.SetName("DI8 30");
             controlDI9.SetName("DI9 12");
             
-            controlDI1.SetMsg((int)VariableAddress.DF_Dido_DI_Watch1, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+            controlDI1.SetMsg(VariableAddress.DF_Dido_DI_Watch1, DIStatusAddr, VariableAddress.PP_Dido_Valid,
                 _varInfoDiFunc);
-            controlDI2.SetMsg((int)VariableAddress.DF_Dido_DI_Watch2, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+            controlDI2.SetMsg(VariableAddress.DF_Dido_DI_Watch2, DIStatusAddr, VariableAddress.PP_Dido_Valid,
                 _varInfoDiFunc);
-            controlDI3.SetMsg((int)VariableAddress.DF_Dido_DI_Watch3, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+            controlDI3.SetMsg(VariableAddress.DF_Dido_DI_Watch3, DIStatusAddr, VariableAddress.PP_Dido_Valid,
                 _varInfoDiFunc);
-            controlDI4.SetMsg((int)VariableAddress.DF_Dido_DI_Watch4, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+            controlDI4.SetMsg(VariableAddress.DF_Dido_DI_Watch4, DIStatusAddr, VariableAddress.PP_Dido_Valid,
                 _varInfoDiFunc);
-            controlDI5.SetMsg((int)VariableAddress.DF_Dido_DI_Watch5, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+            controlDI5.SetMsg(VariableAddress.DF_Dido_DI_Watch5, DIStatusAddr, VariableAddress.PP_Dido_Valid,
                 _varInfoDiFunc);
-            controlDI6.SetMsg((int)VariableAddress.DF_Dido_DI_Watch6, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+            controlDI6.SetMsg(VariableAddress.DF_Dido_DI_Watch6, DIStatusAddr, VariableAddress.PP_Dido_Valid,
                 _varInfoDiFunc);
-            controlDI7.SetMsg((int)VariableAddress.DF_Dido_DI_Watch7, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+            controlDI7.SetMsg(VariableAddress.DF_Dido_DI_Watch7, DIStatusAddr, VariableAddress.PP_Dido_Valid,
                 _varInfoDiFunc);
-            controlDI8.SetMsg((int)VariableAddress.DF_Dido_DI_Watch8, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+            controlDI8.SetMsg(VariableAddress.DF_Dido_DI_Watch8, DIStatusAddr, VariableAddress.PP_Dido_Valid,
                 _varInfoDiFunc);
-            controlDI9.SetMsg((int)VariableAddress.DF_Dido_DI_Watch9, DIStatusAddr, (int)VariableAddress.PP_Dido_Valid,
+            controlDI9.SetMsg(VariableAddress.DF_Dido_DI_Watch9, DIStatusAddr, VariableAddress.PP_Dido_Valid,
                 _varInfoDiFunc);
 
             // Offsets 0–8 match the nine bits of the 0x1FF that StopForceIO writes to
@@ -241,15 +241,15 @@ namespace DIDOSettingPage.View
             controlDO4.IsLowValid = true;
             controlDO5.IsLowValid = true;
             
-            controlDO1.SetMsg((int)VariableAddress.DF_Dido_DO_Watch1, DOStatusAddr, (int)VariableAddress.PP_Dido_InactiveMask,
+            controlDO1.SetMsg(VariableAddress.DF_Dido_DO_Watch1, DOStatusAddr, VariableAddress.PP_Dido_InactiveMask,
                 _varInfoDoFunc);
-            controlDO2.SetMsg((int)VariableAddress.DF_Dido_DO_Watch2, DOStatusAddr, (int)VariableAddress.PP_Dido_InactiveMask,
+            controlDO2.SetMsg(VariableAddress.DF_Dido_DO_Watch2, DOStatusAddr, VariableAddress.PP_Dido_InactiveMask,
                 _varInfoDoFunc);
-            controlDO3.SetMsg((int)VariableAddress.DF_Dido_DO_Watch3, DOStatusAddr, (int)VariableAddress.PP_Dido_InactiveMask,
+            controlDO3.SetMsg(VariableAddress.DF_Dido_DO_Watch3, DOStatusAddr, VariableAddress.PP_Dido_InactiveMask,
                 _varInfoDoFunc);
-            controlDO4.SetMsg((int)VariableAddress.DF_Dido_DO_Watch4, DOStatusAddr, (int)VariableAddress.PP_Dido_InactiveMask,
+            controlDO4.SetMsg(VariableAddress.DF_Dido_DO_Watch4, DOStatusAddr, VariableAddress.PP_Dido_InactiveMask,
                 _varInfoDoFunc);
-            controlDO5.SetMsg((int)VariableAddress.DF_Dido_DO_Watch5, DOStatusAddr, (int)VariableAddress.PP_Dido_InactiveMask,
+            controlDO5.SetMsg(VariableAddress.DF_Dido_DO_Watch5, DOStatusAddr, VariableAddress.PP_Dido_InactiveMask,
                 _varInfoDoFunc);
         }
 
@@ -294,7 +294,7 @@ namespace DIDOSettingPage.View
                     // Torque mode shows the analog input as a percentage: voltage ×
                     // TorqueAnalogAddr value × 100 / 10. For example, 5 V with a register value of
                     // 2 gives 5 × 2 × 100 / 10 = 100, shown with the "%" unit.
-                    AI1RevPerMin = (AI1Voltage * torque * (double)100) / 10;
+                    AI1RevPerMin = (AI1Voltage * torque * 100) / 10;
                     AI2RevPerMin = (AI2Voltage * torque * 100) / 10;
                     AIUnit.Content = "%";
                 }
@@ -513,7 +513,7 @@ namespace DIDOSettingPage.View
             {
                 // The drive only enters input forcing after the operator confirms with OK. Cancel
                 // leaves the mode at Default.
-                _pageView.WriteVal((int)VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Input);
+                _pageView.WriteVal(VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Input);
             }
             // Only one group can be forced at a time. Enabling DI forcing turns off DO forcing.
             EnableForceDI(true);
@@ -535,7 +535,7 @@ namespace DIDOSettingPage.View
             {
                 // Output forcing is written only after the operator confirms, just as in
                 // ForceDI_Checked.
-                _pageView.WriteVal((int)VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Output);
+                _pageView.WriteVal(VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Output);
             }
             EnableForceDI(false);
             EnableForceDO(true);
@@ -547,12 +547,12 @@ namespace DIDOSettingPage.View
             {
                 // Forcing mode is switched back to Default before the valid and mask words are
                 // rewritten.
-                _pageView.WriteVal((int)VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Default);
+                _pageView.WriteVal(VariableAddress.PP_Dido_Mode, (double)IODebuggingMode.Default);
                 // 0x1FF sets the nine low bits, one per DI control (offsets 0–8). Together with an
                 // inactive mask of 0, this returns every input and output to the state it has when
                 // no forcing is applied.
-                _pageView.WriteVal((int)VariableAddress.PP_Dido_Valid, 0x1FF);
-                _pageView.WriteVal((int)VariableAddress.PP_Dido_InactiveMask, 0);
+                _pageView.WriteVal(VariableAddress.PP_Dido_Valid, 0x1FF);
+                _pageView.WriteVal(VariableAddress.PP_Dido_InactiveMask, 0);
             }
             ResetDIToggle();
             ResetDOToggle();

@@ -307,18 +307,18 @@ namespace DriverInstallationWizard.ViewModel.PositonMode
                     {
                         // Ratio as double, e.g. 131072 / 10000 = 13.1072. A zero denominator
                         // yields infinity or NaN here, not an exception.
-                        _gearRate = (double)_setpGearRadioDirectSettting.GearNumerator / (double)_setpGearRadioDirectSettting.GearDenominator;
+                        _gearRate = (double)_setpGearRadioDirectSettting.GearNumerator / _setpGearRadioDirectSettting.GearDenominator;
                         this._basePage.GearRate = _gearRate;
                     }
                     else if (CurrentPage == _stepGearRatioConvert)
                     {
                         // Conversion pages use EncoderBitVal as the numerator.
-                        _gearRate = (double)_stepGearRatioConvert.EncoderBitVal / (double)_stepGearRatioConvert.Denominator;
+                        _gearRate = (double)_stepGearRatioConvert.EncoderBitVal / _stepGearRatioConvert.Denominator;
                         this._basePage.GearRate = _gearRate;
                     }
                     else if (CurrentPage == _bandCarriereConvertSetting)
                     {
-                        _gearRate = (double)_bandCarriereConvertSetting.EncoderBitVal / (double)_bandCarriereConvertSetting.Denominator;
+                        _gearRate = (double)_bandCarriereConvertSetting.EncoderBitVal / _bandCarriereConvertSetting.Denominator;
                         this._basePage.GearRate = _gearRate;
                     }
                     else if (CurrentPage == _circularTableConvertSetting)
