@@ -16,6 +16,20 @@ namespace Tests.HexFilePersister
             return b.Skip(at).Take(count).ToArray();
         }
 
+        private static byte[] Save(HexFileWriter writer, DeviceModel model)
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                writer.Save(path, model);
+                return File.ReadAllBytes(path);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         /// <summary>
         /// Follows the offset stored at slot: the block it points at must start right after a
         /// check word (the end of the block before it) and begin with head.
@@ -37,17 +51,7 @@ namespace Tests.HexFilePersister
             model.AddFunctionCodeGroup(group);
             model.Shaft.AddShaftItem(new ShaftItem(3) { Name = "X", OffsetAddress = 0x40 });
 
-            string path = Path.GetTempFileName();
-            byte[] b;
-            try
-            {
-                new HexFileWriter().Save(path, model);
-                b = File.ReadAllBytes(path);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
+            byte[] b = Save(new HexFileWriter(), model);
 
             // Header: marker, 40-byte device type (one-byte characters widened to 00 xx),
             // language, then the 32-byte device tag, so the section slots start at 74.
@@ -79,20 +83,6 @@ namespace Tests.HexFilePersister
             int codeIndex = Follow(b, groupIndex + 6, "0A-12".Select(c => (byte)c).ToArray());
             Follow(b, codeIndex + 5, "0A-12".Select(c => (byte)c).Concat(new byte[] { 0x0C, 0x0A }).ToArray());
             Assert.Equal(Check.Concat(Check), Bytes(b, b.Length - 4, 4));
-        }
-
-        private static byte[] Save(HexFileWriter writer, DeviceModel model)
-        {
-            string path = Path.GetTempFileName();
-            try
-            {
-                writer.Save(path, model);
-                return File.ReadAllBytes(path);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
         }
 
         [Fact]
