@@ -244,7 +244,7 @@ namespace DIDOSettingPage.View
                     this.controlDI3.SetFuncVal(26);
                     this.controlDI4.SetFuncVal(2);  //脉冲输入
                     this.controlDI5.SetFuncVal(1);  //方向输入
-                    this.controlDI6.SetFuncVal(4);
+                    this.controlDI6.SetFuncVal(0);
                     this.controlDI7.SetFuncVal(0);
                     this.controlDI8.SetFuncVal(0);
                     this.controlDI9.SetFuncVal(0);
@@ -263,7 +263,7 @@ namespace DIDOSettingPage.View
                     this.controlDI3.SetFuncVal(26);
                     this.controlDI4.SetFuncVal(2);  //脉冲输入
                     this.controlDI5.SetFuncVal(1);  //方向输入
-                    this.controlDI6.SetFuncVal(0);
+                    this.controlDI6.SetFuncVal(4);
                     this.controlDI7.SetFuncVal(0);
                     this.controlDI8.SetFuncVal(0);
                     this.controlDI9.SetFuncVal(0);

@@ -209,15 +209,13 @@ namespace DIDOSettingPage.View
                     controlDO4.SetFuncVal((int)DO4StatusDefine.SpdARriveAndSCOn);
                     controlDO5.SetFuncVal((int)DO5StatusDefine.SpdMCOut);
                     break;
-                // Among the speed presets, only this one puts the PTP function on DI8, while
-                // Speed_SourceAOrB leaves DI8 unused.
                 case DIDOSettingMode.Speed_SourceAAndB:
                     controlDI1.SetFuncVal((int)DI1StatusDefine.SpdSrcAVcmdSpd2);
                     controlDI2.SetFuncVal((int)DI2StatusDefine.SpdSrcAVcmdSpd3);
                     controlDI3.SetFuncVal((int)DI3StatusDefine.SpdVZero);
                     controlDI4.SetFuncVal((int)DI4StatusDefine.SpdSrcASCPM);
                     controlDI5.SetFuncVal((int)DI5StatusDefine.SpdVcmdPolarity);
-                    controlDI8.SetFuncVal((int)DI8StatusDefine.SpdSrcAorB_PTP);
+                    controlDI8.SetFuncVal((int)DI8StatusDefine.None);
                     controlDI9.SetFuncVal((int)DI9StatusDefine.None);
 
                     controlDO1.SetFuncVal((int)DO1StatusDefine.SpdServoAlarm);
@@ -226,13 +224,15 @@ namespace DIDOSettingPage.View
                     controlDO4.SetFuncVal((int)DO4StatusDefine.SpdARriveAndSCOn);
                     controlDO5.SetFuncVal((int)DO5StatusDefine.SpdMCOut);
                     break;
+                // Among the speed presets, only this one puts the PTP function on DI8, while
+                // Speed_SourceAAndB leaves it unused.
                 case DIDOSettingMode.Speed_SourceAOrB:
                     controlDI1.SetFuncVal((int)DI1StatusDefine.SpdSrcAVcmdSpd2);
                     controlDI2.SetFuncVal((int)DI2StatusDefine.SpdSrcAVcmdSpd3);
                     controlDI3.SetFuncVal((int)DI3StatusDefine.SpdVZero);
                     controlDI4.SetFuncVal((int)DI4StatusDefine.SpdSrcASCPM);
                     controlDI5.SetFuncVal((int)DI5StatusDefine.SpdVcmdPolarity);
-                    controlDI8.SetFuncVal((int)DI8StatusDefine.None);
+                    controlDI8.SetFuncVal((int)DI8StatusDefine.SpdSrcAorB_PTP);
                     controlDI9.SetFuncVal((int)DI9StatusDefine.None);
 
                     controlDO1.SetFuncVal((int)DO1StatusDefine.SpdServoAlarm);
