@@ -126,11 +126,9 @@ namespace DriverInstallationWizard.ViewModel.Encoder
         {
             if (this.CanMoveToNextPage)
             {
-                // A page that fails closes the wizard at once, and nothing from any page is
-                // applied.
+                // A page that fails stays on screen, and nothing from any page is applied.
                 if(!this.CurrentPage.IsValid())
                 {
-                    this.OnRequestClose();
                     return;
                 }
 

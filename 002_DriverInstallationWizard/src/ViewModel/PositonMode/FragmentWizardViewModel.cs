@@ -181,11 +181,10 @@ namespace DriverInstallationWizard.ViewModel.PositonMode
         {
             if (CanMoveToNextPage)
             {
-                // An invalid page closes the wizard through RequestClose rather than staying on
-                // it, and nothing is applied.
+                // An invalid page stays on screen, and nothing is applied.
                 if (!CurrentPage.IsValid())
                 {
-                    OnRequestClose();
+                    return;
                 }
               
                 else

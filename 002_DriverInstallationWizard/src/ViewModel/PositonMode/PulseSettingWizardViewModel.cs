@@ -174,10 +174,9 @@ namespace DriverInstallationWizard.ViewModel.PositonMode
         {
             if (CanMoveToNextPage)
             {
-                // A failed check closes the whole wizard instead of staying on the page.
+                // A failed check keeps the wizard on the page, so the value can be corrected.
                 if (!CurrentPage.IsValid())
                 {
-                    OnRequestClose();
                     return;
                 }
                 // The threshold page ends every branch. Its Next gathers SettingVars from the

@@ -167,10 +167,9 @@ namespace DriverInstallationWizard.ViewModel.PositonMode
         {
             if (this.CanMoveToNextPage)
             {
-                // A page that fails validation closes the whole wizard instead of staying open.
+                // A page that fails validation stays open, so the value can be corrected.
                 if (!this.CurrentPage.IsValid())
                 {
-                    this.OnRequestClose();
                     return;
                 }
 

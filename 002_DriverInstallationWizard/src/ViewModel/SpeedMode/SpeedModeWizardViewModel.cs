@@ -237,7 +237,6 @@ namespace DriverInstallationWizard.ViewModel.SpeedMode
                 }
                 else
                 {
-                    OnRequestClose();
                     return;
                 }
 

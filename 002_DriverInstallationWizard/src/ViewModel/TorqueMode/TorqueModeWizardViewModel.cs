@@ -136,12 +136,9 @@ namespace DriverInstallationWizard.ViewModel.TorqueMode
         {
             if (this.CanMoveToNextPage)
             {
-                // An invalid page closes the whole wizard without handing any settings to the base
-                // page.
+                // An invalid page stays on screen without handing any settings to the base page.
                 if (false == this.CurrentPage.IsValid())
                 {
-                    this.OnRequestClose();
-
                     return;
                 }
 
