@@ -31,8 +31,8 @@ namespace ObvaTo.Core.Task
             _manualFlag = true;
             var thread = new Thread(ThreadProc) {IsBackground = true};
             thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
             _event.Reset();
+            thread.Start();
             WaitHandle.WaitAny(new WaitHandle[] {_event});
             if (_result != null&&_manualFlag)
             {

@@ -38,8 +38,8 @@ namespace GarreRia.Core.Task
             Thread loginThread = new Thread(new ParameterizedThreadStart(ThreadProc));
             loginThread.IsBackground = true;
             loginThread.SetApartmentState(ApartmentState.STA);
-            loginThread.Start();
             _event.Reset();
+            loginThread.Start();
             WaitHandle.WaitAny(new WaitHandle[] { _event });
             if (_result!=null && _manualFlag)
             {
