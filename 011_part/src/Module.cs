@@ -1559,13 +1559,12 @@ internal partial class Module
                             catch (System.OutOfMemoryException)
                             {
                                 // If the larger request fails, retry with only 8 more bytes than
-                                // the current table; the count is then raised by 4, which is more
-                                // than 8 bytes hold, so the recorded size can exceed the real
-                                // block.
+                                // the current table, and raise the count by the 2 entries they
+                                // hold.
                                 System.IntPtr block = System.Runtime.InteropServices.Marshal.ReAllocHGlobal(new System.IntPtr((void*)begin), new System.IntPtr((Int32)(*__pexit_list_size * 4 + 8)));
                                 end = (delegate*<void>*)((Byte*)block.ToPointer() + usedBytes);
                                 begin = (delegate*<void>*)block.ToPointer();
-                                *__pexit_list_size = *__pexit_list_size + 4;
+                                *__pexit_list_size = *__pexit_list_size + 2;
                             }
                         }
                         *end = func;
