@@ -5,7 +5,9 @@ set -o pipefail
 cd "$(dirname "$0")"
 dotnet build ServoSuite.sln -c Release -nologo -v quiet || { echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
-mono "$runner" tests/bin/Release/net48/Tests.dll -noshadow -nologo | tee /tmp/xunit-out.$$
+# -noappdomain: unloading the test AppDomain now and then aborts Mono's timer thread, which
+# kills the runner before it prints its summary.
+mono "$runner" tests/bin/Release/net48/Tests.dll -noshadow -noappdomain -nologo | tee /tmp/xunit-out.$$
 rc=$?
 line=$(grep -A 50 '=== TEST EXECUTION SUMMARY ===' /tmp/xunit-out.$$ | grep -E 'Total: ' | tail -1)
 rm -f /tmp/xunit-out.$$
